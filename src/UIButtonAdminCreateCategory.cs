@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Administration Category Button
+/// </summary>
+public class UIButtonAdminCreateCategory : MonoBehaviour
+{
+    private UIAdminManager _uiAdminManager;
+
+    /// <summary>
+    /// Called on instance start.
+    /// </summary>
+    public void Start()
+    {
+        // Resolved in Start, so a click before Start would hit a null manager.
+        _uiAdminManager = Injector.Resolve<UIAdminManager>();
+    }
+
+    /// <summary>
+    /// Handles OnClick event.
+    /// </summary>
+    public void OnClick()
+    {
+        _uiAdminManager.OpenAdminCreateCategoryPanel();
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Represents the Load Configuration test button
+/// </summary>
+public class UIButtonAdminTestLoadConfiguration : MonoBehaviour
+{
+    /// <summary>
+    /// Called on instance start.
+    /// </summary>
+    public void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Handles the click
+    /// </summary>
+    public void OnClick()
+    {
+        // Resolved on each click.
+        Injector.Resolve<ConfigurationService>().LoadConfiguration();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UICategoryNewItem : MonoBehaviour
+{
+    public GameObject CategoryItem;
+
+    public void NewCategory()
+    {
+    }
+}

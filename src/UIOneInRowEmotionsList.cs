@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using DanielLochner.Assets.SimpleScrollSnap;
+
+
+public class UIOneInRowEmotionsList : UIEmotionsList
+{
+
+	/// <summary>
+	/// Items use the app's current gender, so a gender change needs a rebuild.
+	/// </summary>
+	protected override void _InitializeItem(GameObject listItemGO, string emotionType)
+	{
+		Model.Emotion.Basic emotionGo = Model.Emotion.Basic.GetEmotion(_GetApp().Gender, emotionType);
+		
+		UIOneInRowEmotionListItem uiEmotionItem = 
+			listItemGO.GetComponent<UIOneInRowEmotionListItem>();
+		
+		// Only logs; the call below still throws when the component is missing.
+		if (uiEmotionItem == null)
+		{
+			Debug.Log("null emotion list item for hash key:" + emotionType);
+		}
+		
+		
+		uiEmotionItem.Initialize(emotionGo, ButtonClick, true, EmotionsGameService.ArtifactType.MojZastupca);
+	}
+	
+}
