@@ -13,7 +13,7 @@ public class ConfigurationService
     LocalizationService _localizationService;
 
 
-    private static string _assetsUri = "https://app-assets.example/assets.zip";
+    private static string _assetsUri = System.Environment.GetEnvironmentVariable("APP_ASSETS_URL") ?? "https://app-assets.example/assets.zip";
     /// <summary>
     /// Counts how many instances were created, with no effect on behaviour.
     /// </summary>

@@ -120,7 +120,7 @@ public class UIEmotionsLotoList : UIEmotionsList
 	protected List<EmotionPair> _getEmotionsList()
 	{
 		
-		Model.Emotion.Type[] emotionTypes = Model.Emotion.Basic.GetActiveEmotions();
+		Model.Emotion.Type[] emotionTypes = Model.Emotion.Basic.GetActiveEmotions().ToArray();
 		int repetitionCount = _GetEmotionsGameService().GetEmotionsVariantsCount();
 		
 		List<EmotionsGameService.ArtifactType> artifactTypes = new List<EmotionsGameService.ArtifactType>(2*repetitionCount);

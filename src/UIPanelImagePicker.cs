@@ -4,6 +4,7 @@ using Model.Symbol;
 using System.IO;
 using System;
 using SFB;
+using Assets.Prepared.Scripts.Util;
 
 /// <summary>
 /// Image source panel offering the file browser, the camera and delete. The delete button's text is

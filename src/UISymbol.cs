@@ -8,7 +8,7 @@ public class UISymbol : MonoBehaviour
     public Text Text;
 
     protected DrawingService _drawingService;
-    protected Model.Symbol.BaseSymbol az;
+    protected Model.Symbol.BaseSymbol symbol;
     protected UIPanelCard _uiPanelCard;
     protected AudioClip _audioClip;
 
@@ -24,16 +24,16 @@ public class UISymbol : MonoBehaviour
     /// </summary>
     public virtual void Initialize(Model.Symbol.BaseSymbol symbol)
     {
-        az = symbol;
+        this.symbol = symbol;
         if (symbol.Name != null)
             Text.text = symbol.Name.ToUpper(new CultureInfo("en-US", false));
         _drawingService = Injector.Resolve<DrawingService>();
-        _drawingService.DrawSimple(az, ImageContainer, gameObject);
+        _drawingService.DrawSimple(symbol, ImageContainer, gameObject);
     }
 
     public Model.Symbol.BaseSymbol GetSymbol()
     {
-        return az;
+        return symbol;
     }
 
     /// <summary>
@@ -49,9 +49,9 @@ public class UISymbol : MonoBehaviour
     /// </summary>
     public void PlaySymbol()
     {
-        if (az != null && az.Sound != null && az.Sound.Length > 0)
+        if (symbol != null && symbol.Sound != null && symbol.Sound.Length > 0)
         {
-            AudioUtil.PlaySymbolAudioClip(az.Sound, this);
+            AudioUtil.PlaySymbolAudioClip(symbol.Sound, this);
         }        
     }
 }

@@ -1,6 +1,5 @@
 namespace Model
 {
-    using SimpleJSON;
     using System.Collections.Generic;
 
     /// <summary>

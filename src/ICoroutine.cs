@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a component that hosts coroutines for others.
+/// </summary>
+public interface ICoroutine
+{
+}
