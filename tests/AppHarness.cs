@@ -13,10 +13,13 @@ using Xunit;
 /// <summary>
 /// Starts the app as the example does (UIGlobal with its AudioSource, ServerApiBehaviour, then
 /// LoadManager), its persistent data in a fresh temporary folder, after resetting the static state
-/// that the engine stand-in, the Injector and the app's own caches keep between tests.
+/// that the engine stand-in, the Injector and the app's own caches keep between tests. One server
+/// replacement serves the whole run; the app reaches it as the example's settings say.
 /// </summary>
 public abstract class AppHarness : IDisposable
 {
+	protected static readonly global::Server.AppServer Server = StartServer();
+
 	protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "app-tests", Guid.NewGuid().ToString("N"));
 	protected App App;
 	protected AudioSource Audio;
@@ -41,6 +44,7 @@ public abstract class AppHarness : IDisposable
 		global.SetActive(true);
 
 		ServerApi = new GameObject("ServerApi").AddComponent<ServerApiBehaviour>();
+		ServerApi.BaseUrl = Server.BaseUrl;
 		new GameObject("LoadManager").AddComponent<LoadManager>();
 		StandIn.Frame();
 		App = Injector.Resolve<App>();
@@ -48,13 +52,15 @@ public abstract class AppHarness : IDisposable
 
 	protected string ConfigPath => Path.Combine(DataPath, "config.json");
 
-	protected static int FreePort()
+	private static global::Server.AppServer StartServer()
 	{
 		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		listener.Stop();
-		return port;
+		global::Server.AppServer server = global::Server.AppServer.Start(port);
+		Environment.SetEnvironmentVariable("APP_ASSETS_URL", server.BaseUrl + "assets.zip");
+		return server;
 	}
 
 	private static void ResetStaticState()
