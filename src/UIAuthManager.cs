@@ -45,6 +45,7 @@ public class UIAuthManager : MonoBehaviour
     {
         // Resolved in Start, after every Awake has bound its instance.
         _uiManager = Injector.Resolve<UIManager>();
+        _uiPanelAdminLanguages = Injector.Resolve<UIPanelAdminLanguages>();
         _uiPanelAdminRegister = Injector.Resolve<UIPanelAdminRegister>();
         _uiPanelAdminUnregister = Injector.Resolve<UIPanelAdminUnregister>();
         _uiPanelAdminLogin = Injector.Resolve<UIPanelAdminLogin>();
@@ -109,6 +110,7 @@ public class UIAuthManager : MonoBehaviour
     public void OpenAuthLanguagesPanel()
     {
         CloseAllPanels();
+        _uiPanelAdminLanguages.Refresh();
         LanguagesPanel.SetActive(true);
         _state = AUTH_STATE.LANGUAGES;
     }
