@@ -101,9 +101,9 @@ public class ConfigurationService
 
             _app.IsAudioMute = config.IsAudioMute;
 
+            _app.Emotions.Clear();
             if (config.Emotions != null)
             {
-                // Emotions are not cleared first, so loading twice appends duplicates.
                 foreach (Model.Emotion.Basic emotion in config.Emotions)
                 {
                     _app.Emotions.Add(emotion);
