@@ -54,8 +54,8 @@ public class App
 
 	/// <summary>
 	/// Ids that are null, empty or "-1" mark an unsaved category; it gets max id + 1 and its
-	/// recorded sound, stored under "-1", moves to the new id's path. Returns the id as an int, so
-	/// a non-numeric existing id throws.
+	/// recorded sound, stored under "-1", moves to the new id's path. Returns the id as an int, 0
+	/// for a non-numeric id (the admin area's "cat" + n).
 	/// </summary>
 	public int AddCategory(Category category)
 	{
@@ -97,7 +97,7 @@ public class App
 		}
 
 		this.Categories.Add(category);
-		return int.Parse(category.Id);
+		return int.TryParse(category.Id, out int id) ? id : 0;
 	}
 
 	public void RemoveCategory(Category category)
@@ -175,8 +175,8 @@ public class App
 	}
 
 	/// <summary>
-	/// Floor of 1000000 keeps generated ids at 1000001 and above. Every Id must parse as an int or
-	/// this throws.
+	/// Floor of 1000000 keeps generated ids at 1000001 and above. Ids that are not numbers (the
+	/// admin area's "cat" + n) are skipped.
 	/// </summary>
 	public int GetCategoryMaxId()
 	{
@@ -184,9 +184,9 @@ public class App
 
 		for (int i = 0; i < Categories.Count; i++)
 		{
-			if (int.Parse(Categories[i].Id) > maxId)
+			if (int.TryParse(Categories[i].Id, out int id) && id > maxId)
 			{
-				maxId = int.Parse(Categories[i].Id);
+				maxId = id;
 			}
 		}
 
@@ -443,7 +443,8 @@ public class App
 
 
 	/// <summary>
-	/// Same 1000000 floor as categories; symbol Ids must parse as ints.
+	/// Same 1000000 floor as categories; ids that are not numbers (the admin area's "c" + n) are
+	/// skipped.
 	/// </summary>
 	public int GetSymbolMaxId()
 	{
@@ -451,9 +452,9 @@ public class App
 
 		foreach (Model.Symbol.BaseSymbol symbol in this.Symbols)
 		{
-			if (int.Parse(symbol.Id) > maxId)
+			if (int.TryParse(symbol.Id, out int id) && id > maxId)
 			{
-				maxId = int.Parse(symbol.Id);
+				maxId = id;
 			}
 		}
 

@@ -73,8 +73,8 @@ public class DrawingService
 
         var isCustom = drawing.GetIsCustom();
         var layers = drawing.GetLayers();
-        // Reverse changes the list returned by GetLayers in place, so after this point layers[i]
-        // is paired with colors[i] in reversed order. If GetLayers returns a shared list, the
+        // Reverse changes the list returned by GetLayers in place; the colors are reversed with
+        // it below, so each layer keeps its own color. If GetLayers returns a shared list, the
         // drawing's own order flips on every call.
         layers.Reverse();
 
@@ -82,6 +82,7 @@ public class DrawingService
         {
 
             var colors = drawing.GetColors();
+            colors.Reverse();
 
             for (var i = 0; i < layers.Count; i++)
             {

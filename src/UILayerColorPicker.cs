@@ -29,7 +29,7 @@ public class UILayerColorPicker : MonoBehaviour
             "#D23E27",
             "#EE8833",
             "#6BE344",
-            "#00FFFFF",
+            "#00FFFF",
         };
         foreach (var color in colors)
         {

@@ -88,6 +88,7 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
 
     public void PlaySound()
     {
+        AudioUtil.Play();
         UpdateSoundButtons();
     }
 
@@ -101,7 +102,10 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
     public void SaveSymbol()
     {
         _app.AddSymbol(_symbol);
-        _app.GetCategoryById(_symbol.CategoryId).AddSymbol(_symbol);
+        if (_shouldSaveSound)
+        {
+            AudioUtil.SaveClip(UIAudioRecorder.GetCustomAudioPath(_symbol.Sound));
+        }
         string path = Application.persistentDataPath + "/custom";
         if (!Directory.Exists(path))
         {
