@@ -120,7 +120,7 @@ public class UIPrintSelected : MonoBehaviour
         ffff = NextAvailableFilename(ffff);
         _document.Save(ffff);
 
-        System.Diagnostics.Process.Start(ffff);
+        Application.OpenURL(ffff);
 
         Canvas.SetActive(true);
     }
