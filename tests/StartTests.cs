@@ -13,7 +13,6 @@ public class StartTests : AppHarness
 
 		App.GetSymbolById("1").Name = "Dunčo";
 		App.GetCategoryById("1").RemoveSymbol(App.GetSymbolById("2"));
-		App.GetCategoryById("2").AddSymbol(App.GetSymbolById("2"));
 		App.SaveConfig();
 
 		Start();
@@ -21,7 +20,7 @@ public class StartTests : AppHarness
 		Assert.Equal("Dunčo", App.GetSymbolById("1").Name);
 		Assert.Equal(6, App.GetSymbols().Count);
 		Assert.Equal(new[] { "1" }, App.GetCategoryById("1").GetSymbols().ConvertAll(s => s.Id));
-		Assert.Equal(new[] { "3", "4", "2" }, App.GetCategoryById("2").GetSymbols().ConvertAll(s => s.Id));
+		Assert.Empty(App.GetSymbolCategories("2"));
 	}
 
 	[Fact]

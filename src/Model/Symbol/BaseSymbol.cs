@@ -6,7 +6,8 @@ namespace Model.Symbol
 {
 	/// <summary>
 	/// Picture card. CategoryId names the category a default card (or one made in the admin area)
-	/// belongs to; the categories' CategorySymbol maps keep the membership that is saved.
+	/// is filed under when it is first added; the categories' CategorySymbol maps keep the
+	/// membership that is saved.
 	/// </summary>
 	[Serializable]
 	public class BaseSymbol : IDrawable
@@ -25,20 +26,22 @@ namespace Model.Symbol
 		public string CategoryId = "";
 		public bool IsSelected = true;
 
+		[SerializeField] private bool _initialized;
 		protected Texture2D _texture2D;
 
 		/// <summary>
-		/// The category to file the symbol under while no category holds it yet, as for the defaults
-		/// on first launch; "" once one holds it, as after loading config.json, whose maps already
-		/// file it.
+		/// The category to file the symbol under, once: CategoryId the first time (a default card on
+		/// first launch, a card made in the admin area), "" after that, as for the cards loaded from
+		/// config.json, which the categories' maps file.
 		/// </summary>
 		public string Init()
 		{
-			if (CategoryId == null || _getApp().GetSymbolCategories(Id).Count > 0)
+			if (_initialized || CategoryId == null)
 			{
 				return "";
 			}
 
+			_initialized = true;
 			return CategoryId;
 		}
 
@@ -117,11 +120,6 @@ namespace Model.Symbol
 		{
 			symbol.Name = symbol.Name ?? Injector.Resolve<LocalizationService>().Translate(symbol.Locale);
 			return symbol;
-		}
-
-		protected static App _getApp()
-		{
-			return Injector.Resolve<App>();
 		}
 	}
 }
