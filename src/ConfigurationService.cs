@@ -140,8 +140,8 @@ public class ConfigurationService
             // from the plain levels.
             _app.EmotionsGamePexesoMaxLevel = config.EmotionsGamePexesoMaxLevel == 0 ? -1 : config.EmotionsGamePexesoMaxLevel;
             _app.EmotionsGameLotoMaxLevel = config.EmotionsGameLotoMaxLevel == 0 ? -1 : config.EmotionsGameLotoMaxLevel;
-            // Zero here defaults to 3.
-            _app.EmotionsGameLotoMaxLevelError = config.EmotionsGameLotoMaxLevelError == 0 ? 3 : config.EmotionsGameLotoMaxLevelError;
+            // A file without it gets UserConfig's 3; 0 is a limit the admin can choose.
+            _app.EmotionsGameLotoMaxLevelError = config.EmotionsGameLotoMaxLevelError;
 
             _app.SituationsGameOneInRowLevel = config.SituationsGameOneInRowLevel == 0 ? 1 : config.SituationsGameOneInRowLevel;
 

@@ -48,7 +48,6 @@ public class UIEmotions : MonoBehaviour, IRefreshable
 
     public void SetNeedRefresh()
     {
-        throw new System.NotImplementedException();
     }
 
     private GameObject _GetSelectGender()

@@ -192,7 +192,6 @@ public class UIEmotionsGame : GameBehavior, IRefreshable
 
     public void SetNeedRefresh()
     {
-        throw new System.NotImplementedException();
     }
 
 }

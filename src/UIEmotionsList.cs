@@ -74,7 +74,6 @@ public class UIEmotionsList : MonoBehaviour , IRefreshable
 
     public void SetNeedRefresh()
     {
-        throw new System.NotImplementedException();
     }
 
     protected App _GetApp()

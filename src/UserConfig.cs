@@ -33,7 +33,7 @@ public class UserConfig
    public int EmotionsGamePexesoLevel;
    public int EmotionsGameOneInRowLevel;
    public int EmotionsGameLotoMaxLevel;
-   public int EmotionsGameLotoMaxLevelError;
+   public int EmotionsGameLotoMaxLevelError = 3;
    public int EmotionsGamePexesoMaxLevel;
    public int SituationsGameOneInRowLevel;
 
