@@ -13,7 +13,7 @@ public class UICardSequenceItem : UISymbol
 
     public virtual void Initialize(SequenceSymbol symbol)
     {
-        UICardAndButton and = gameObject.GetComponentInChildren<UICardAndButton>();
+        UICardAndButton and = gameObject.GetComponentInChildren<UICardAndButton>(true);
         if(and != null )
         {
             and.SetRO(ReadOnly);

@@ -102,7 +102,7 @@ public class UIPanelSequence : UIPanelCard
     {
         for (int index = 0; index < _symbols.Count; index++)
         {
-            if (_symbols[index].Id == symbol.Id)
+            if (_symbols[index] == symbol)
             {
                 _symbols.RemoveAt(index);
                 Destroy(_symbolsGO.ToArray()[index]);
@@ -190,9 +190,9 @@ public class UIPanelSequence : UIPanelCard
             del = ",";
         }
 
-        // The first write stores no audio Id because a new sequence has no Id yet to name the
-        // audio file.
-        String audioId = "";
+        // The first write keeps an edited sequence's audio Id; a new sequence has no Id yet to name
+        // the audio file.
+        String audioId = _sm != null ? _sm.Sound : "";
 
         if (_currentSequenceId >= 0)
         {
@@ -226,10 +226,10 @@ public class UIPanelSequence : UIPanelCard
             audioId = _currentSequenceId.ToString();
         }
 
-        // Without new audio, an edited sequence refers to audio by its own Id.
+        // Without new audio, an edited sequence keeps its audio Id (empty when it has none).
         if (_audioClip == null && _sm != null)
         {
-            audioId = _sm.id.ToString();
+            audioId = _sm.Sound;
         }
 
         if ((_audioClip != null) || (_sm != null)) {

@@ -93,14 +93,13 @@ public class UIPanelTask : UIPanelCard
     }
 
     /// <summary>
-    /// Removes every symbol with a matching Id. After RemoveAt the loop still advances i, so a
-    /// duplicate that directly follows a removed one is not checked.
+    /// Removes this symbol (not others with the same Id) and its item at the same index.
     /// </summary>
     public void RemoveSymbol(Model.Symbol.TaskSymbol symbol)
     {
         for (int i = 0; i < _taskSymbols.Count; i++)
         {
-            if (_taskSymbols[i].Id == symbol.Id)
+            if (_taskSymbols[i] == symbol)
             {
                 _taskSymbols.RemoveAt(i);
                 GameObject.Destroy(_symbolsGO.ToArray()[i]);
@@ -181,9 +180,10 @@ public class UIPanelTask : UIPanelCard
             delimiter = ",";
         }
 
-        string tSound = "";
-        // The sequence is stored first so that a new sequence gets an id, which then names the
-        // audio file. The task is updated a second time to record the sound name.
+        string tSound = _tm != null ? _tm.Sound : "";
+        // The sequence is stored first (an edited task keeps its sound) so that a new sequence gets
+        // an id, which then names the audio file. The task is updated a second time to record the
+        // sound name.
         if (_currentSequenceId >= 0)
         {
             TaskModel.UpdateTask(sequenceString.ToString(), tSound, _currentSequenceId);
