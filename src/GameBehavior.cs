@@ -206,9 +206,8 @@ public class GameBehavior : MonoBehaviour
 			string slovo = (_GetApp().Gender=="on") ? "spravil" : "spravila";
 
     		_GetEmotionsGameService();
-			// The App Loto limit is used whenever it is set, even outside Loto levels, so this
-			// count can differ from the one Initialize used.
-			int maxError = _GetApp().EmotionsGameLotoMaxLevelError != -1 ? (int)_GetApp().EmotionsGameLotoMaxLevelError : _egs.GetCurrentLevelInfo().MaxError;
+			// The App Loto limit is used only on Loto levels, as Initialize uses it.
+			int maxError = _GetApp().EmotionsGameLotoMaxLevelError != -1 && _egs.GetCurrentLevelInfo().type == EmotionsGameService.GameType.Loto ? (int)_GetApp().EmotionsGameLotoMaxLevelError : _egs.GetCurrentLevelInfo().MaxError;
 			if (_egs.ShowLevelInfo())
 			{
     			ShowPopup("Je nám ľúto, "+slovo+" si "+(maxError+1)+" chyby. Skús Level " + _GetEmotionsGameService().GetCurrentLevel() + " znovu.","PopupDone", 0);

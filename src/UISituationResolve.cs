@@ -23,9 +23,9 @@ public class UISituationResolve: GameBehavior
         this.GetComponentInChildren<UIEmotionsList>().Initialize();
         Debug.Log("running bitch!");
 
-		// The upper bound is the last index of the emotion enum, so any emotion type can be
+		// The upper bound is the count of the emotion enum (exclusive), so any emotion type can be
 		// picked.
-		int randomEmotionIndex = this._GetRandomNumber (0, System.Enum.GetNames (typeof(Model.Emotion.Type)).Length - 1);
+		int randomEmotionIndex = this._GetRandomNumber (0, System.Enum.GetNames (typeof(Model.Emotion.Type)).Length);
 		int randomEmotionCount;
 		GameObject situationGO;
 

@@ -207,7 +207,7 @@ public class UISituationTemplateDetail : MonoBehaviour, IScreenChangeHandler
     /// </summary>
     protected void _ResizeDetail()
     {
-        float ratio = 1F;
+        float ratio = 1200F / 848F;
         float cW = _detail.GetComponent<RectTransform>().rect.width;
         float cH = _detail.GetComponent<RectTransform>().rect.height;
         float cRatio = cW / cH;
@@ -217,9 +217,8 @@ public class UISituationTemplateDetail : MonoBehaviour, IScreenChangeHandler
         float detailLeft;
         float detailBottom;
         float StdW;
-        // The branch tests against a ratio of 1, not 1200/848, so for widths between 1 and about
-        // 1.415 times the height the fitted picture is wider than the rect and detailLeft is
-        // negative.
+        // The branch tests against the picture's own ratio, 1200/848, so the fitted picture never
+        // overflows the rect.
         if (cRatio < ratio)
         {
             detailW = cW;

@@ -24,6 +24,15 @@ public class UISituationsGame: GameBehavior, IRefreshable {
 	{
 	}
 
+	override protected IEmotionsGameService _GetEmotionsGameService() {
+		if (_egs != null)
+		{
+			return _egs;
+		}
+		_egs = Injector.Resolve<SituationsGameService>();
+		return _egs;
+	}
+
 	/// <summary>
 	/// Reinitializes with a full reset and always reports success.
 	/// </summary>

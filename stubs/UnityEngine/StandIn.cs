@@ -173,11 +173,12 @@ namespace UnityEngine
 			}
 			if (obj is GameObject go)
 			{
+				Transform[] tree = go.transform.GetComponentsInChildren<Transform>(true);
 				foreach (Component c in go.GetComponentsInChildren<Component>(true))
 				{
 					DestroyComponent(c);
 				}
-				foreach (Transform t in go.transform.GetComponentsInChildren<Transform>(true))
+				foreach (Transform t in tree)
 				{
 					t.gameObject._destroyed = true;
 				}
