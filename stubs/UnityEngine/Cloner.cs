@@ -16,7 +16,7 @@ namespace UnityEngine
 		{
 			GameObject source = original is GameObject g ? g : ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-			GameObject copy = CloneTree(source, map);
+			GameObject copy = CloneTree(source, map, true);
 			foreach (KeyValuePair<Object, Object> pair in map.ToArray())
 			{
 				if (pair.Key is Component from && !(from is Transform))
@@ -31,9 +31,9 @@ namespace UnityEngine
 			return original is GameObject ? copy : map[original];
 		}
 
-		private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
+		private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, bool root)
 		{
-			GameObject copy = new GameObject(source.name + (source.transform.parent == null ? "(Clone)" : ""));
+			GameObject copy = new GameObject(source.name + (root ? "(Clone)" : ""));
 			copy._activeSelf = source._activeSelf;
 			RectTransform from = (RectTransform)source.transform;
 			RectTransform to = (RectTransform)copy.transform;
@@ -65,7 +65,7 @@ namespace UnityEngine
 
 			foreach (Transform child in source.transform._children)
 			{
-				GameObject childCopy = CloneTree(child.gameObject, map);
+				GameObject childCopy = CloneTree(child.gameObject, map, false);
 				childCopy.transform._parent = copy.transform;
 				copy.transform._children.Add(childCopy.transform);
 			}
