@@ -14,8 +14,7 @@ namespace UnityEngine
 	public enum AudioType
 	{
 		MPEG = 13,
-		OGGVORBIS = 14,
-		WAV = 20
+		OGGVORBIS = 14
 	}
 
 	public sealed class AudioClip : Object
@@ -76,11 +75,6 @@ namespace UnityEngine
 		{
 			Played.Add(clip);
 			_playedAt = Time.time;
-		}
-
-		public void Stop()
-		{
-			_playedAt = -1f;
 		}
 
 		public void PlayOneShot(AudioClip audioClip)

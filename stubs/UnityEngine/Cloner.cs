@@ -81,8 +81,8 @@ namespace UnityEngine
 				                                    BindingFlags.DeclaredOnly))
 				{
 					bool copied = engineType || f.DeclaringType.Assembly == typeof(Object).Assembly
-						? !f.IsNotSerialized
-						: (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized &&
+						? !f.IsDefined(typeof(NonSerializedAttribute))
+						: (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) &&
 						  Serializable(f.FieldType);
 					if (!copied || typeof(UnityEventBase).IsAssignableFrom(f.FieldType) ||
 					    typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsInitOnly)

@@ -42,7 +42,6 @@ namespace UnityEngine
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public override bool Equals(object o) => o is Vector2 v && this == v;
 		public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2);
-		public override string ToString() => "(" + x.ToString("F1", CultureInfo.InvariantCulture) + ", " + y.ToString("F1", CultureInfo.InvariantCulture) + ")";
 	}
 
 	[Serializable]
@@ -59,13 +58,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			z = 0f;
-		}
-
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
@@ -80,7 +72,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object o) => o is Vector3 v && this == v;
 		public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-		public override string ToString() => "(" + x.ToString("F1", CultureInfo.InvariantCulture) + ", " + y.ToString("F1", CultureInfo.InvariantCulture) + ", " + z.ToString("F1", CultureInfo.InvariantCulture) + ")";
 	}
 
 	[Serializable]
@@ -139,16 +130,8 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
-		{
-		}
-
 		public Vector2 position => new Vector2(x, y);
 		public Vector2 size => new Vector2(width, height);
-		public float xMin => x;
-		public float yMin => y;
-		public float xMax => x + width;
-		public float yMax => y + height;
 
 		public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
 		public static bool operator !=(Rect a, Rect b) => !(a == b);
@@ -180,14 +163,12 @@ namespace UnityEngine
 		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color red => new Color(1f, 0f, 0f, 1f);
 		public static Color green => new Color(0f, 1f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
 		public static bool operator !=(Color x, Color y) => !(x == y);
 		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		public override bool Equals(object o) => o is Color c && this == c;
 		public override int GetHashCode() => r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 	}
 
 	[Serializable]
@@ -213,7 +194,7 @@ namespace UnityEngine
 
 	public static class ColorUtility
 	{
-		/// <summary>Reads "#RGB", "#RRGGBB", "#RGBA", "#RRGGBBAA" or a colour's name; on failure the colour is left at its default.</summary>
+		/// <summary>Reads "#RGB", "#RRGGBB", "#RGBA" or "#RRGGBBAA"; on failure the colour is left at its default.</summary>
 		public static bool TryParseHtmlString(string htmlString, out Color color)
 		{
 			color = default(Color);
@@ -224,14 +205,7 @@ namespace UnityEngine
 			string s = htmlString.Trim();
 			if (s[0] != '#')
 			{
-				switch (s.ToLowerInvariant())
-				{
-					case "white": color = Color.white; return true;
-					case "black": color = Color.black; return true;
-					case "red": color = Color.red; return true;
-					case "green": color = Color.green; return true;
-					default: return false;
-				}
+				return false;
 			}
 			string hex = s.Substring(1);
 			if (hex.Length == 3 || hex.Length == 4)
@@ -255,12 +229,6 @@ namespace UnityEngine
 			color = new Color32((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
 			return true;
 		}
-
-		public static string ToHtmlStringRGB(Color color)
-		{
-			Color32 c = color;
-			return string.Format("{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b);
-		}
 	}
 
 	public static class Mathf
@@ -270,11 +238,6 @@ namespace UnityEngine
 		public static float Clamp01(float v) => v < 0f ? 0f : (v > 1f ? 1f : v);
 		public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
 		public static float Clamp(float v, float min, float max) => v < min ? min : (v > max ? max : v);
-		public static float Min(float a, float b) => a < b ? a : b;
-		public static float Max(float a, float b) => a > b ? a : b;
-		public static float Abs(float v) => Math.Abs(v);
-		public static int RoundToInt(float v) => (int)Math.Round(v, MidpointRounding.ToEven);
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 	}
 
 	public static class Random
@@ -291,12 +254,5 @@ namespace UnityEngine
 		{
 			return maxExclusive <= minInclusive ? minInclusive : _random.Next(minInclusive, maxExclusive);
 		}
-
-		public static float Range(float minInclusive, float maxInclusive)
-		{
-			return minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive);
-		}
-
-		public static float value => (float)_random.NextDouble();
 	}
 }

@@ -50,11 +50,6 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().Name + ")";
-		}
-
 		/// <summary>Deferred to the end of the frame, as in Unity.</summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{
@@ -72,17 +67,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return Instantiate(original, null);
-		}
-
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			return (T)Cloner.Instantiate(original, parent);
-		}
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
 		{
 			return (T)Cloner.Instantiate(original, parent);
 		}
@@ -252,11 +237,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return _components.Where(c => !c._destroyed).OfType<T>().ToArray();
-		}
-
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -358,11 +338,6 @@ namespace UnityEngine
 			return gameObject.GetComponent(type);
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return gameObject.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			return gameObject.GetComponentInChildren<T>(includeInactive);
@@ -435,19 +410,6 @@ namespace UnityEngine
 			return StandIn.StartCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-			{
-				routine._done = true;
-			}
-		}
-
-		public void StopAllCoroutines()
-		{
-			StandIn.StopCoroutines(this);
-		}
-
 		/// <summary>Calls the named method after time seconds on the stand-in's clock.</summary>
 		public void Invoke(string methodName, float time)
 		{
@@ -458,11 +420,6 @@ namespace UnityEngine
 		{
 			yield return new WaitForSeconds(time);
 			Messages.Call(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 

@@ -23,8 +23,7 @@ namespace UnityEngine
 
 	public enum UserAuthorization
 	{
-		WebCam = 1,
-		Microphone = 2
+		WebCam = 1
 	}
 
 	public static class Application
@@ -92,7 +91,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; } = 0.05f;
-		public static int frameCount { get; internal set; }
 	}
 
 	public static class SystemInfo

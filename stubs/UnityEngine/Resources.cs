@@ -16,11 +16,6 @@ namespace UnityEngine
 	{
 		private readonly byte[] _bytes;
 
-		public TextAsset(string text)
-		{
-			_bytes = System.Text.Encoding.UTF8.GetBytes(text);
-		}
-
 		internal TextAsset(byte[] bytes)
 		{
 			_bytes = bytes;
@@ -29,11 +24,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return System.Text.Encoding.UTF8.GetString(_bytes).TrimStart('\uFEFF'); }
-		}
-
-		public byte[] bytes
-		{
-			get { return _bytes; }
 		}
 	}
 
@@ -72,32 +62,17 @@ namespace UnityEngine
 	{
 		public static string ToJson(object obj)
 		{
-			return ToJson(obj, false);
-		}
-
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			if (obj == null)
-			{
-				return "";
-			}
-			return WriteObject(obj, obj.GetType()).ToString(prettyPrint ? Formatting.Indented : Formatting.None);
+			return obj == null ? "" : WriteObject(obj, obj.GetType()).ToString(Formatting.None);
 		}
 
 		public static T FromJson<T>(string json)
 		{
-			return (T)FromJson(json, typeof(T));
-		}
-
-		public static object FromJson(string json, Type type)
-		{
 			if (string.IsNullOrEmpty(json))
 			{
-				return null;
+				return default(T);
 			}
-			JObject data = JObject.Parse(json);
-			object obj = Activator.CreateInstance(type, true);
-			ReadObject(data, obj);
+			T obj = (T)Activator.CreateInstance(typeof(T), true);
+			ReadObject(JObject.Parse(json), obj);
 			return obj;
 		}
 
@@ -113,7 +88,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
 				                                    BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly &&
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly &&
 					    Supported(f.FieldType))
 					{
 						yield return f;

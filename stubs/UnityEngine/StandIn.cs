@@ -38,7 +38,6 @@ namespace UnityEngine
 			_toDestroy.Clear();
 			Exceptions.Clear();
 			Time.time = 0f;
-			Time.frameCount = 0;
 			Debug.unityLogger.logEnabled = true;
 			Application.Reset();
 			PlayerPrefs.Reset();
@@ -76,7 +75,6 @@ namespace UnityEngine
 
 			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
-			Time.frameCount++;
 		}
 
 		public static void Frames(int count)
@@ -327,11 +325,6 @@ namespace UnityEngine
 		public virtual bool isDone
 		{
 			get { return true; }
-		}
-
-		public virtual float progress
-		{
-			get { return isDone ? 1f : 0f; }
 		}
 	}
 }

@@ -14,27 +14,10 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Vector3 position
-		{
-			get { return _parent == null ? localPosition : _parent.position + localPosition; }
-			set { localPosition = _parent == null ? value : value - _parent.position; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return localRotation; }
-			set { localRotation = value; }
-		}
-
 		public Transform parent
 		{
 			get { return _parent; }
 			set { SetParent(value); }
-		}
-
-		public Transform root
-		{
-			get { return _parent == null ? this : _parent.root; }
 		}
 
 		public void SetParent(Transform newParent, bool worldPositionStays = true)
@@ -108,16 +91,6 @@ namespace UnityEngine
 			List<Transform> siblings = _parent._children;
 			siblings.Remove(this);
 			siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
 		}
 
 		public void Rotate(Vector3 axis, float angle)
