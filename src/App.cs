@@ -71,7 +71,7 @@ public class App
 
 			// A stale file already at the new id's path is deleted first, because File.Move throws
 			// when the target exists.
-			if (category.Id == "-1" && File.Exists(fileNameOld))
+			if (category.Sound_SK == "-1" && File.Exists(fileNameOld))
 			{
 				if (File.Exists(fileNameNew))
 				{
@@ -461,14 +461,14 @@ public class App
 	}
 
 	/// <summary>
-	/// Sequences and tasks store symbols as comma-separated ids. An entry with a "|and" suffix does
-	/// not equal the plain id and is not counted here.
+	/// Sequences and tasks store symbols as comma-separated ids, each with an optional "|and" or
+	/// "|check" suffix, which is cut off before comparing.
 	/// </summary>
 	public bool IsSymbolUsed(string symbolId)
 	{
 		foreach (SequenceModel seq in Sequences)
 		{
-			if (seq.sequence.Split(',').FirstOrDefault(x => x == symbolId) != null)
+			if (seq.sequence.Split(',').FirstOrDefault(x => x.Split('|')[0] == symbolId) != null)
 			{
 				return true;
 			}
@@ -476,7 +476,7 @@ public class App
 
 		foreach (TaskModel task in Tasks)
 		{
-			if (task.sequence.Split(',').FirstOrDefault(x => x == symbolId) != null)
+			if (task.sequence.Split(',').FirstOrDefault(x => x.Split('|')[0] == symbolId) != null)
 			{
 				return true;
 			}

@@ -32,7 +32,6 @@ public class UIPanelCardNew : UIPanelCard {
     {
         UICardSequenceItemEdit uiCardSequenceItemEdit = GetComponentInChildren<UICardSequenceItemEdit>();
         uiCardSequenceItemEdit.SetPanelCard(this);
-        uiCardSequenceItemEdit.Initialize(symbol);
 
         // The child item is queued only once, so repeated resets add no duplicates.
         if (_symbolGOs.Count == 0) {
@@ -46,6 +45,8 @@ public class UIPanelCardNew : UIPanelCard {
         } else if (force) {
             _symbols[0] = new SequenceSymbol(symbol);
         }
+        // The item edits the stored card, so a name typed into it is the one GetCard returns.
+        uiCardSequenceItemEdit.Initialize((BaseSymbol)_symbols[0]);
 
         InputField input = uiCardSequenceItemEdit.gameObject.GetComponentInChildren<InputField>();
         if (input != null)

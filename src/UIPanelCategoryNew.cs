@@ -67,7 +67,8 @@ public class UIPanelCategoryNew : UIPanelCardNew2
 	}
 
 	/// <summary>
-	/// Same picture handling as AddCategory, applied to an existing category.
+	/// Same picture handling as AddCategory, applied to an existing category; without a new picture
+	/// the file is deleted only once the category names none.
 	/// </summary>
 	public void SaveCategory()
 	{
@@ -89,7 +90,7 @@ public class UIPanelCategoryNew : UIPanelCardNew2
 
 			SaveTextureToFile(texture, path);
 		}
-		else
+		else if (string.IsNullOrEmpty(category.Image1))
 		{
 			string path = DrawingService.GetCustomPicturePath(imageKey, false);
 			if (File.Exists(path))
