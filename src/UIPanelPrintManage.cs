@@ -30,6 +30,7 @@ public class UIPanelPrintManage : MonoBehaviour
         {
             _removeSymbol(symbol);
         }
+        RefreshRefreshables();
     }
 
     public static bool IsSelected(BaseSymbol symbol)
@@ -96,6 +97,7 @@ public class UIPanelPrintManage : MonoBehaviour
     }
 
     /// <summary>
+    /// Marks each registered view dirty before asking it to rebuild, as UIState.RefreshAdmin does.
     /// Entries are never unregistered, so destroyed panels stay in the list.
     /// </summary>
     public static void RefreshRefreshables()
@@ -104,6 +106,7 @@ public class UIPanelPrintManage : MonoBehaviour
         {
             if (r != null)
             {
+                r.SetNeedRefresh();
                 r.RefreshContent();
             }
         }

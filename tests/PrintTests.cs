@@ -65,19 +65,23 @@ public class PrintTests : AppHarness
 				tile.ToggleSelect();
 			}
 		}
-		// Reopened, a category shows its cards chosen; one is dropped again.
-		picker.OpenCategory(App.GetCategories()[0]);
-		StandIn.Frame();
-		UISymbolSelectPrint first = picker.ContentGO.GetComponentsInChildren<UISymbolSelectPrint>()[0];
-		Assert.True(first.GetComponentInChildren<UISymbolSelectButton>().GetComponentInChildren<Text>(true).gameObject.activeSelf);
-		first.ToggleSelect();
-
 		GameObject shownGo = new GameObject("selected");
 		shownGo.SetActive(false);
 		UIPanelSymbolsShowPrintSelected shown = shownGo.AddComponent<UIPanelSymbolsShowPrintSelected>();
 		shown.ButtonSymbolPrefab = CardPrefab<UISymbolBase>();
 		shown.ContentGO = Child(shownGo, "content").transform;
 		shownGo.SetActive(true);
+		Assert.Equal(6, shown.ContentGO.GetComponentsInChildren<UISymbolBase>().Length);
+
+		// Reopened, a category shows its cards chosen; one is dropped again, and the
+		// shown cards follow.
+		picker.OpenCategory(App.GetCategories()[0]);
+		StandIn.Frame();
+		UISymbolSelectPrint first = picker.ContentGO.GetComponentsInChildren<UISymbolSelectPrint>()[0];
+		Assert.True(first.GetComponentInChildren<UISymbolSelectButton>().GetComponentInChildren<Text>(true).gameObject.activeSelf);
+		first.ToggleSelect();
+
+		StandIn.Frame();
 		Assert.Equal(5, shown.ContentGO.GetComponentsInChildren<UISymbolBase>().Length);
 
 		GameObject printGo = new GameObject("print");
