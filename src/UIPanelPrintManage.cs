@@ -30,7 +30,6 @@ public class UIPanelPrintManage : MonoBehaviour
         {
             _removeSymbol(symbol);
         }
-        RefreshRefreshables();
     }
 
     public static bool IsSelected(BaseSymbol symbol)

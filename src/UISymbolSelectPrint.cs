@@ -27,6 +27,7 @@ public class UISymbolSelectPrint : UISymbolBase
     {
         bool selected = !UIPanelPrintManage.IsSelected(_symbol);
         SetSelected(selected);
+        UIPanelPrintManage.RefreshRefreshables();
     }
 
     public void SetSelected(bool selected)
