@@ -90,7 +90,10 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; } = 0.05f;
+		public static float deltaTime
+		{
+			get { return StandIn.FrameTime; }
+		}
 	}
 
 	public static class SystemInfo

@@ -49,7 +49,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in Behaviours().Where(b => !b._started && b._awoken).ToArray())
 			{
-				if (mb.isActiveAndEnabled && !mb._destroyed && !mb._started)
+				if (mb.isActiveAndEnabled && !mb._destroyed)
 				{
 					mb._started = true;
 					Messages.Call(mb, "Start");
@@ -73,7 +73,6 @@ namespace UnityEngine
 			}
 			_toDestroy.Clear();
 
-			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
 		}
 

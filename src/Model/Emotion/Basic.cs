@@ -48,12 +48,10 @@ namespace Model.Emotion
 		/// </summary>
 		public static Basic GetEmotion(string gender, string emotion)
 		{
-			foreach (Basic basic in _getApp().Emotions)
+			Basic stored = _find(gender, emotion);
+			if (stored != null)
 			{
-				if (basic.gender == gender && basic.emotion == emotion)
-				{
-					return basic;
-				}
+				return stored;
 			}
 
 			Dictionary<string, int> bodyParts = new Dictionary<string, int>();
@@ -85,13 +83,11 @@ namespace Model.Emotion
 
 		public static void UpdateOrAdd(string gender, string emotion, Dictionary<string, int> bodyParts)
 		{
-			foreach (Basic basic in _getApp().Emotions)
+			Basic stored = _find(gender, emotion);
+			if (stored != null)
 			{
-				if (basic.gender == gender && basic.emotion == emotion)
-				{
-					basic._setBodyPartIndex(bodyParts);
-					return;
-				}
+				stored._setBodyPartIndex(bodyParts);
+				return;
 			}
 
 			_getApp().Emotions.Add(new Basic(gender, emotion, bodyParts));
@@ -100,6 +96,19 @@ namespace Model.Emotion
 		public static void SaveConfig()
 		{
 			_getApp().SaveConfig();
+		}
+
+		private static Basic _find(string gender, string emotion)
+		{
+			foreach (Basic basic in _getApp().Emotions)
+			{
+				if (basic.gender == gender && basic.emotion == emotion)
+				{
+					return basic;
+				}
+			}
+
+			return null;
 		}
 
 		private static App _getApp()
