@@ -79,6 +79,7 @@ public class UIAudioRecorderCategory : UIAudioRecorder
     /// </summary>
     public override void PlayRecorded()
     {
+        _category = _uiPanelCategory.GetCard();
         // A non-empty key that differs from the id names a built-in clip under Resources/Audio; a
         // key equal to the id means a recorded file.
         if (_category.Id != _category.Sound_SK && _category.Sound_SK.Length > 0)
@@ -101,6 +102,7 @@ public class UIAudioRecorderCategory : UIAudioRecorder
     /// </summary>
     public override void DeleteRecording()
     {
+        _category = _uiPanelCategory.GetCard();
         AudioUtil.SetClip(null);
         // An empty key makes PlayRecorded skip the built-in branch.
         _category.Sound_SK = "";

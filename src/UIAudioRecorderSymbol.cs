@@ -63,6 +63,7 @@ public class UIAudioRecorderSymbol : UIAudioRecorder
     /// </summary>
     public override void PlayRecorded()
     {
+        _symbol = _uiPanelSymbol.GetCard();
         // Sound equal to the id means a recorded file; any other non-empty value names a built-in
         // clip in Resources/Audio.
         if (_symbol.Id != _symbol.Sound && _symbol.Sound.Length > 0)
@@ -85,6 +86,7 @@ public class UIAudioRecorderSymbol : UIAudioRecorder
     /// </summary>
     public override void DeleteRecording()
     {
+        _symbol = _uiPanelSymbol.GetCard();
         AudioUtil.SetClip(null);
         _symbol.Sound_SK = "";
         // Both keys are cleared together so neither points at the deleted recording.

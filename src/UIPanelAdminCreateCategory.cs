@@ -25,6 +25,7 @@ public class UIPanelAdminCreateCategory : MonoBehaviour
         _app = Injector.Resolve<App>();
         _uiAdminManager = Injector.Resolve<UIAdminManager>();
         var n = _app.GetCategoriesCount();
+        while (_app.GetCategoryById("cat" + (n + 1)) != null) n++;
         _newCategory = new Category();
         _newCategory.Id = "cat" + (n + 1);
         _newCategory.Border = _newCategory.Id + "_image";
@@ -61,13 +62,10 @@ public class UIPanelAdminCreateCategory : MonoBehaviour
     public void SaveCategory()
     {
         _app.AddCategory(_newCategory);
-        string path = Application.persistentDataPath + "/custom";
-        if (!Directory.Exists(path))
-        {
-            Directory.CreateDirectory(path);
-        }
-        var data = _texture.EncodeToJPG();
-        File.WriteAllBytes(path + "/" + _newCategory.Border + ".jpg", data);
+        _newCategory.Image1 = _newCategory.Border;
+        _newCategory.Image2 = _newCategory.Border;
+        var data = _texture.EncodeToPNG();
+        File.WriteAllBytes(DrawingService.GetCustomPicturePath(_newCategory.Border, true), data);
         
         Injector.Resolve<ConfigurationService>().SaveUserConfigurationToFile();
         _uiAdminManager.OpenAdminPanel();

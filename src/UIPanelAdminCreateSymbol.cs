@@ -39,6 +39,7 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
             _microphoneDeviceName = Microphone.devices[0];
         }
         var numberOfSymbols = _app.GetSymbolsCount();
+        while (_app.GetSymbolById("c" + (numberOfSymbols + 1)) != null) numberOfSymbols++;
         _symbol = new Model.Symbol.BaseSymbol();
         _symbol.Id = "c" + (numberOfSymbols + 1);
         _symbol.Locale = "vlastne";
@@ -106,13 +107,10 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
         {
             AudioUtil.SaveClip(UIAudioRecorder.GetCustomAudioPath(_symbol.Sound));
         }
-        string path = Application.persistentDataPath + "/custom";
-        if (!Directory.Exists(path))
-        {
-            Directory.CreateDirectory(path);
-        }
-        var data = _texture.EncodeToJPG();
-        File.WriteAllBytes(path + "/" + _symbol.Border + ".jpg", data);
+        _symbol.Image1 = _symbol.Border;
+        _symbol.Image2 = _symbol.Border;
+        var data = _texture.EncodeToPNG();
+        File.WriteAllBytes(DrawingService.GetCustomPicturePath(_symbol.Border, true), data);
 
         Injector.Resolve<ConfigurationService>().SaveUserConfigurationToFile();
         _uiAdminManager.OpenAdminPanel();

@@ -45,11 +45,12 @@ public class UIPanelColorsCategory : UIPanelColors
 	}
 	
 	/// <summary>
-	/// Writes both colours each time so the card always holds the current pair, then redraws the
-	/// preview.
+	/// Starts from the edited card's own colours and writes both back, so the card always holds the
+	/// current pair, then redraws the preview.
 	/// </summary>
 	public override void SetColor(string hexColor)
 	{
+		_presetCardColors();
 		if (_isFrontColorActive)
 		{
 			_frontColorHex = hexColor;

@@ -44,6 +44,7 @@ public class UIPanelColorsSymbol : UIPanelColors
 
     public override void SetColor(string hexColor)
     {
+        _presetCardColors();
         if (_isFrontColorActive)
         {
             _frontColorHex = hexColor;

@@ -37,7 +37,7 @@ public class UIPanelSequence : UIPanelCard
 
     /// <summary>
     /// For -1 the current symbols and _sm are kept; only the line buttons are reinitialised with
-    /// the current model and clip.
+    /// the current model and clip. A saved id reloads its symbols and drops an unsaved recording.
     /// </summary>
     public virtual void Initialize(int sequenceId)
     {
@@ -47,6 +47,7 @@ public class UIPanelSequence : UIPanelCard
         if (sequenceId != -1)
         {
             LightClear();
+            _audioClip = null;
 
             var sequenceSymbol = SequenceModel.getSequenceSymbols(_currentSequenceId);
 
@@ -288,11 +289,14 @@ public class UIPanelSequence : UIPanelCard
     public void SetAudioClip(AudioClip audioClip)
     {
         _audioClip = audioClip;
-        // Setting a clip reinitialises the line buttons so they receive it; null clears the clip
-        // without reinitialising.
+        // Setting a clip passes it to the line buttons, keeping the cards on screen; null clears the
+        // clip without reinitialising.
         if (_audioClip != null)
         {
-            this.Initialize(_currentSequenceId);
+            foreach (var line in ButtonLine.GetComponentsInChildren<UIButtonSequence>())
+            {
+                line.Initialize(_sm, _audioClip);
+            }
         }
     }
 }

@@ -22,7 +22,7 @@ public class UIPanelTask : UIPanelCard
 
     /// <summary>
     /// A sequenceId of -1 means a new, unsaved sequence: the symbol list is kept and _tm stays as
-    /// it was. Any other id reloads the saved symbols and model.
+    /// it was. Any other id reloads the saved symbols and model, and drops an unsaved recording.
     /// </summary>
     public virtual void Initialize(int sequenceId)
     {
@@ -30,6 +30,7 @@ public class UIPanelTask : UIPanelCard
         if (sequenceId != -1)
         {
             LightClear();
+            _audioClip = null;
             foreach (Model.Symbol.TaskSymbol symbol in TaskModel.getTaskSymbols(_currentSequenceId))
                 SetSymbol(symbol);
 
@@ -237,10 +238,11 @@ public class UIPanelTask : UIPanelCard
     public void SetAudioClip(AudioClip audioClip)
     {
         _audioClip = audioClip;
-        // Re-initializing passes the new clip on to the sequence buttons.
+        // The new clip is passed on to the sequence buttons, keeping the cards on screen.
         if (_audioClip != null)
         {
-            Initialize(_currentSequenceId);
+            foreach (UIButtonSequence button in ButtonLine.GetComponentsInChildren<UIButtonSequence>())
+                button.Initialize(_tm, _audioClip);
         }
     }
 }

@@ -151,12 +151,7 @@ public class UIPrintSelected : MonoBehaviour
                 case "mask":
                     ColorUtility.TryParseHtmlString(symbol.Color1, out color);
                     img.color = color;
-                    // Custom symbols keep the mask sprite that is already set; only their colour
-                    // changes.
-                    if (!symbol.IsCustom)
-                    {
-                        img.sprite = GetSymbolSprite(symbol.Image1, symbol.IsCustom);
-                    }
+                    img.sprite = GetSymbolSprite(symbol.Image1, symbol.IsCustom);
                     break;
                 case "foreground":
                     img.sprite = GetSymbolSprite(symbol.Image2, symbol.IsCustom);

@@ -6,14 +6,4 @@ using UnityEngine.UI;
 /// </summary>
 public class UISituationsAdminContent : UIEmotionsAdminContent
 {
-
-	// Use this for initialization
-	void Start () {
-	
-	}
-	
-	// Update is called once per frame
-	void Update () {
-	
-	}
 }

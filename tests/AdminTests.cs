@@ -110,7 +110,7 @@ public class AdminTests : AppHarness
 		Assert.True(_default.activeSelf);
 		BaseSymbol card = App.GetSymbols().Last();
 		Assert.Equal(new[] { "c7", "Kohút", "3" }, new[] { card.Id, card.Name, card.CategoryId });
-		Assert.Equal(Color.red, Pixel(Path.Combine(DataPath, "custom", card.Border + ".jpg")));
+		Assert.Equal(Color.red, Pixel(DrawingService.GetCustomPicturePath(card.Image1)));
 		byte[] wav = File.ReadAllBytes(Path.Combine(DataPath, UIAudioRecorder.GetCustomAudioPath(card.Sound)));
 		Assert.InRange(BitConverter.ToInt16(wav, 44), 16300, 16400);
 		_admin.OpenAdminCategoryPanel(App.GetCategoryById("3"));
@@ -140,9 +140,30 @@ public class AdminTests : AppHarness
 
 		Assert.True(_default.activeSelf);
 		Assert.Equal("Farma", App.GetCategoryById("cat4").Name);
-		Assert.Equal(Color.green, Pixel(Path.Combine(DataPath, "custom", "cat4_image.jpg")));
 		Start();
 		Assert.Equal("Farma", App.GetCategoryById("cat4").Name);
+		Assert.Equal(Color.green, Pixel(DrawingService.GetCustomPicturePath(App.GetCategoryById("cat4").Image1)));
+	}
+
+	[Fact]
+	public void NewIdsSkipThoseStillHeldAfterARemoval()
+	{
+		_admin.OpenAdminCreateSymbolPanel();
+		_createSymbol.SaveSymbol();
+		_admin.OpenAdminCategoryPanel(App.GetCategoryById("2"));
+		Buttons<UIButtonAdminSymbol>(_category.ContentGO).Last().OnClick();
+		_editSymbol.UIButtonAdminRemoveSymbol.OnClick();
+		_admin.OpenAdminCreateSymbolPanel();
+		_createSymbol.SaveSymbol();
+		_admin.OpenAdminCreateCategoryPanel();
+		_createCategory.SaveCategory();
+		_admin.OpenAdminCategoryPanel(App.GetCategoryById("1"));
+		_category.UiButtonAdminRemoveCategory.OnClick();
+		_admin.OpenAdminCreateCategoryPanel();
+		_createCategory.SaveCategory();
+
+		Assert.Equal(new[] { "c7", "c8" }, App.Symbols.Skip(6).Select(s => s.Id));
+		Assert.Equal(new[] { "2", "3", "cat4", "cat5" }, App.Categories.Select(c => c.Id));
 	}
 
 	[Fact]

@@ -346,6 +346,47 @@ public class CardEditorTests : AppHarness
 	}
 
 	[Fact]
+	public void ColourAndSoundTabsActOnTheCategoryBeingEdited()
+	{
+		Scene s = Categories();
+		WriteWav(UIAudioRecorderCategory.GetCustomAudioPath("2"), 2205);
+		App.GetCategoryById("2").Sound_SK = "2";
+		s.Item<UICategoryItemPopup>("ZVIERATÁ").EditCategory();
+		s.Item<UICategoryItemPopup>("JEDLO").EditCategory();
+		s.Back.OnClick();
+		s.Tile(3);
+		s.Sound.PlayRecorded();
+		Assert.Equal(2205, Audio.Played.Last().samples);
+		s.Sound.DeleteRecording();
+		s.Panel.GetComponent<UIPanelCategoryNew>().SaveCategory();
+
+		Category[] saved = JsonUtility.FromJson<UserConfig>(Config).Categories;
+		Assert.Equal(new[] { "#F1D16F", "zvierata" }, new[] { saved[0].Color1, saved[0].Sound_SK });
+		Assert.Equal(new[] { "#FFA541", "#DB4040", "" }, new[] { saved[1].Color1, saved[1].Color2, saved[1].Sound_SK });
+	}
+
+	[Fact]
+	public void ColourAndSoundTabsActOnTheCardBeingEdited()
+	{
+		Scene s = Cards();
+		WriteWav(UIAudioRecorder.GetCustomAudioPath("2"), 2205);
+		App.GetSymbolById("2").Sound = "2";
+		s.Symbols.OpenCategory(App.GetCategoryById("1"));
+		s.Item<UISymbolSelectPopup>("PES").EditSymbol();
+		s.Item<UISymbolSelectPopup>("MAČKA").EditSymbol();
+		s.Back.OnClick();
+		s.Tile(3);
+		s.Sound.PlayRecorded();
+		Assert.Equal(2205, Audio.Played.Last().samples);
+		s.Sound.DeleteRecording();
+		s.Panel.GetComponent<UIPanelSymbolNew>().SaveSymbol();
+
+		Model.Symbol.BaseSymbol[] saved = JsonUtility.FromJson<UserConfig>(Config).Symbols;
+		Assert.Equal(new[] { "#97795C", "pes" }, new[] { saved[0].Color1, saved[0].Sound });
+		Assert.Equal(new[] { "#4F4F4F", "#DB4040", "" }, new[] { saved[1].Color1, saved[1].Color2, saved[1].Sound });
+	}
+
+	[Fact]
 	public void AddCardToChosenCategoriesAndRemoveIt()
 	{
 		Scene s = Cards();

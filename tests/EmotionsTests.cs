@@ -344,8 +344,10 @@ public class EmotionsTests : AppHarness
 		Assert.Empty(StandIn.Exceptions);
 	}
 
-	[Fact]
-	public void AdminSavesTheActiveEmotionsAndTheGameLimits()
+	[Theory]
+	[InlineData(typeof(UIEmotionsAdminContent))]
+	[InlineData(typeof(UISituationsAdminContent))]
+	public void AdminSavesTheActiveEmotionsAndTheGameLimits(Type contentType)
 	{
 		var go = Hidden("EmotionsPickerAdmin");
 		var picker = go.AddComponent<UIEmotionsPickerAdmin>();
@@ -354,7 +356,7 @@ public class EmotionsTests : AppHarness
 		go.SetActive(true);
 
 		var admin = Hidden("EmotionsAdmin");
-		var content = admin.AddComponent<UIEmotionsAdminContent>();
+		var content = (UIEmotionsAdminContent)admin.AddComponent(contentType);
 		var dds = new[] { "LotoMaxLevel", "PexesoMaxLevel", "LotoMaxLevelError" }
 			.Select(n => GO(n, admin.transform, typeof(Dropdown)).GetComponent<Dropdown>()).ToArray();
 		Array.ForEach(dds, dd => dd.captionText = GO("Label", dd.transform, typeof(Text)).GetComponent<Text>());

@@ -47,6 +47,50 @@ public class PrintTests : AppHarness
 		}
 	}
 
+	/// <summary>The printer as the scene holds it: the canvas it hides and the card it draws each symbol on.</summary>
+	private static UIPrintSelected Printer()
+	{
+		GameObject printGo = new GameObject("print");
+		printGo.SetActive(false);
+		UIPrintSelected print = printGo.AddComponent<UIPrintSelected>();
+		print.Canvas = new GameObject("Canvas");
+		print.SymbolObject = new GameObject("SymbolObject");
+		foreach (string layer in new[] { "background", "mask", "foreground" })
+		{
+			Child(print.SymbolObject, layer).AddComponent<Image>();
+		}
+		Child(print.SymbolObject, "name").AddComponent<Text>();
+		print.ExportResultDialog = new GameObject("ExportResultDialog");
+		printGo.SetActive(true);
+		return print;
+	}
+
+	private static void Picture(string path, Color color)
+	{
+		Texture2D texture = new Texture2D(4, 4);
+		texture.SetPixels(Enumerable.Repeat(color, 16).ToArray());
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		File.WriteAllBytes(path, texture.EncodeToPNG());
+	}
+
+	[Fact]
+	public void ACustomCardPrintedAfterABuiltInOneShowsOnlyItsOwnPicture()
+	{
+		Picture(DrawingService.GetSymbolPath("pes_1"), Color.green);
+		Picture(DrawingService.GetCustomPicturePath("s1000001", true), Color.red);
+		UIPanelPrintManage.SetSelected(App.GetSymbolById("1"), true);
+		UIPanelPrintManage.SetSelected(new Model.Symbol.BaseSymbol { Id = "1000001", Name = "Šarkan", IsCustom = true, Image1 = "s1000001", Image2 = "s1000001" }, true);
+		UIPrintSelected print = Printer();
+		Image mask = print.SymbolObject.transform.Find("mask").GetComponent<Image>();
+		Text name = print.SymbolObject.GetComponentInChildren<Text>();
+
+		print.TriggerExportL();
+		Assert.True(StandIn.RunUntil(() => name.text == "PES", 60));
+		Assert.Equal(Color.green, mask.sprite.texture.GetPixel(1, 1));
+		Assert.True(StandIn.RunUntil(() => name.text == "ŠARKAN", 60));
+		Assert.Equal(Color.red, mask.sprite.texture.GetPixel(1, 1));
+	}
+
 	[Fact]
 	public void ChosenCardsAreExportedOnePerSlotWithANewPageWhenFull()
 	{
@@ -84,18 +128,7 @@ public class PrintTests : AppHarness
 		StandIn.Frame();
 		Assert.Equal(5, shown.ContentGO.GetComponentsInChildren<UISymbolBase>().Length);
 
-		GameObject printGo = new GameObject("print");
-		printGo.SetActive(false);
-		UIPrintSelected print = printGo.AddComponent<UIPrintSelected>();
-		print.Canvas = new GameObject("Canvas");
-		print.SymbolObject = new GameObject("SymbolObject");
-		foreach (string layer in new[] { "background", "mask", "foreground" })
-		{
-			Child(print.SymbolObject, layer).AddComponent<Image>();
-		}
-		Child(print.SymbolObject, "name").AddComponent<Text>();
-		print.ExportResultDialog = new GameObject("ExportResultDialog");
-		printGo.SetActive(true);
+		UIPrintSelected print = Printer();
 
 		// Size L: 4 cards a page, so 5 cards make two pages.
 		print.TriggerExportL();

@@ -365,6 +365,35 @@ public class SequenceTests : AppHarness
 	}
 
 	[Fact]
+	public void RecordingKeepsTheEditedCardsAndReopeningDropsTheUnsavedRecording()
+	{
+		UIPanelSequence editor = Editor<UIPanelSequence>("PanelEditMain");
+		UIPanelTask tasks = Editor<UIPanelTask>("PanelEditTask");
+		StandIn.Frame();
+		SequenceModel.AddSequence("1|and,2", "");
+		TaskModel.AddSequence("5,1", "");
+		editor.Initialize(1000001);
+		tasks.Initialize(1000001);
+		StandIn.Frame();
+		editor.SetSymbol(new SequenceSymbol(App.GetSymbolById("3")));
+		tasks.SetSymbol(new TaskSymbol(App.GetSymbolById("4")));
+		Record(editor);
+		Record(tasks);
+		Assert.Equal("1&,2,3", Names(editor.ContentGO));
+		Assert.Equal("5,1,4", Names(tasks.ContentGO));
+
+		editor.Initialize(1000001);
+		tasks.Initialize(1000001);
+		StandIn.Frame();
+		Assert.False(Line(editor, "ButtonPlaySequence").GetComponent<Button>().interactable);
+		Assert.False(Line(tasks, "ButtonPlaySequence").GetComponent<Button>().interactable);
+		Save(editor);
+		Save(tasks);
+		Assert.False(File.Exists(Saved("Sequence", 1000001)) || File.Exists(Saved("Task", 1000001)));
+		Assert.Equal(new[] { "", "" }, new[] { App.Sequences[0].Sound, App.Tasks[0].Sound });
+	}
+
+	[Fact]
 	public void NewIdsFollowTheHighestAndTheAndAndCheckEntriesLastOverARestart()
 	{
 		Assert.Equal(1000001, SequenceModel.AddSequence("3", ""));
