@@ -27,7 +27,7 @@ public class UIButtonSequence : MonoBehaviour
     {
         if (UseAudioPlayback)
         {
-            if (!Microphone.IsRecording())
+            if (!Microphone.IsRecording(null))
             {
                 if (AudioUtil.HasClip()
                     && _quitRecording)
@@ -106,7 +106,7 @@ public class UIButtonSequence : MonoBehaviour
 
     public void ToggleRecording()
     {
-        if (!Microphone.IsRecording())
+        if (!Microphone.IsRecording(null))
         {
             AudioUtil.SetClip(Microphone.Start(null, false, 20, 44100));
             _quitRecording = true;

@@ -121,11 +121,6 @@ namespace UnityEngine
 			_clip = null;
 		}
 
-		public static bool IsRecording()
-		{
-			return IsRecording(null);
-		}
-
 		public static bool IsRecording(string deviceName)
 		{
 			return _clip != null;
