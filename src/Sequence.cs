@@ -142,12 +142,12 @@ public class SequenceModel : IConfigurable
     }
 
     /// <summary>
-    /// Reads key "Sound", while GetConfiguration writes "sound"; the lookup is case-sensitive.
+    /// Reads the keys GetConfiguration writes, "sequence" and "sound"; the lookup is case-sensitive.
     /// </summary>
     public void OverwriteConfiguration(Dictionary<string, object> collection)
     {
         sequence = collection["sequence"].ToString();
-        Sound = collection["Sound"].ToString();
+        Sound = collection["sound"].ToString();
     }
 
     protected static App _getApp()

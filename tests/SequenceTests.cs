@@ -341,7 +341,7 @@ public class SequenceTests : AppHarness
 	}
 
 	[Fact]
-	public void SavingAnEditKeepsTheRecordingOrItsLack()
+	public void SavingAnEditOrACopiedConfigurationKeepsTheRecordingOrItsLack()
 	{
 		UIPanelSequence editor = Editor<UIPanelSequence>("PanelEditMain");
 		UIPanelTask tasks = Editor<UIPanelTask>("PanelEditTask");
@@ -362,6 +362,9 @@ public class SequenceTests : AppHarness
 		}
 		Assert.Equal(new[] { "1000001", "" }, App.Sequences.Select(s => s.Sound));
 		Assert.Equal(new[] { "1000001", "" }, App.Tasks.Select(s => s.Sound));
+
+		App.Sequences[1].OverwriteConfiguration(App.Sequences[0].GetConfiguration());
+		Assert.Equal(("1", "1000001"), (App.Sequences[1].sequence, App.Sequences[1].Sound));
 	}
 
 	[Fact]
