@@ -57,9 +57,9 @@ public class UIPanelCard : MonoBehaviour {
     }
 
     public virtual void SetSymbol(SequenceSymbol symbol) {
-        // With AutoClearSequence the panel holds at most one item; without it, each call appends
-        // to the sequence.
-        if (_symbolGOs.Count >= 1 && AutoClearSequence) {
+        // With AutoClearSequence the panel holds at most one symbol (GetCard's placeholder, which
+        // has no item, is cleared too); without it, each call appends to the sequence.
+        if (_symbols.Count >= 1 && AutoClearSequence) {
             Clear();
         }
 
@@ -111,7 +111,8 @@ public class UIPanelCard : MonoBehaviour {
 
         // Symbols play one after another. The next starts only once AudioUtil reports silence,
         // which is checked once per frame.
-        foreach(BaseSymbol symbol in _symbols)
+        // A copy, so a card changed or cleared while audio plays does not break the loop.
+        foreach(BaseSymbol symbol in _symbols.ToArray())
         {
             PlaySymbol(symbol);
             while(AudioUtil.IsPlaying()) {
