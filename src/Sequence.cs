@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Saved symbol sequence: comma-separated entries, each a symbol id optionally followed by "|and".
@@ -108,7 +109,7 @@ public class SequenceModel : IConfigurable
 
     public static List<SequenceModel> GetSequences(bool reverseOrder = false)
     {
-        return _getApp().Sequences;
+        return reverseOrder ? Enumerable.Reverse(_getApp().Sequences).ToList() : _getApp().Sequences;
     }
 
     public static void Delete(int sequenceId)

@@ -31,7 +31,7 @@ public class TaskModel : SequenceModel
 
     public static List<TaskModel> GetSequences(bool reverseOrder = false)
     {
-        return _getApp().Tasks;
+        return reverseOrder ? Enumerable.Reverse(_getApp().Tasks).ToList() : _getApp().Tasks;
     }
 
     public bool IsChecked(int index)

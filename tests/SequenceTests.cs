@@ -241,18 +241,18 @@ public class SequenceTests : AppHarness
 
 		_state.ShowPanelSequenceList();
 		UIPanelSequenceRow[] rows = Items<UIPanelSequenceRow>(list.Content);
-		Assert.Equal(new[] { "1&,2", "2" }, rows.Select(r => Names(r.SequenceContent)));
-		Assert.False(Button<Button>(rows[1], "ButtonPlay").interactable);
+		Assert.Equal(new[] { "2", "1&,2" }, rows.Select(r => Names(r.SequenceContent)));
+		Assert.False(Button<Button>(rows[0], "ButtonPlay").interactable);
 
-		Button<UIButtonSequenceRow>(rows[0], "ButtonPlay").PlaySequence();
+		Button<UIButtonSequenceRow>(rows[1], "ButtonPlay").PlaySequence();
 		Assert.Equal(8820, Audio.Played.Last().samples);
 
-		Button<UIButtonSequenceRow>(rows[0], "ButtonEdit").EditSequence();
+		Button<UIButtonSequenceRow>(rows[1], "ButtonEdit").EditSequence();
 		StandIn.Frame();
 		Assert.True(editor.gameObject.activeInHierarchy);
 		Assert.Equal("1&,2", Names(editor.ContentGO));
 
-		Button<UIButtonSequenceRow>(rows[1], "ButtonDelete").DeleteSequence();
+		Button<UIButtonSequenceRow>(rows[0], "ButtonDelete").DeleteSequence();
 		StandIn.Frame();
 		Assert.Equal(new[] { 1000001 }, App.Sequences.Select(s => s.id));
 		Assert.DoesNotContain("1000002", File.ReadAllText(ConfigPath));
