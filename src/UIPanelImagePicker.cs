@@ -140,8 +140,8 @@ public class UIPanelImagePicker : MonoBehaviour
     public virtual void processCameraResult(Texture2D texture2d) {
         IDrawable symbol = _uiPanelCard.GetCard();
         if (texture2d != null) {
-            // Forces the 300x300 size also produced by the gallery path.
-            texture2d.Reinitialize(300, 300);
+            // Scales the photo to the 300x300 size also produced by the gallery path.
+            TextureSprite.ResizeTexture(texture2d, 300, 300);
             texture2d.Apply(true);
             symbol.SetTexture(texture2d);
         }

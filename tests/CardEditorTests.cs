@@ -146,6 +146,15 @@ public class CardEditorTests : AppHarness
 			Picture.ImagePickClick();
 		}
 
+		/// <summary>Opens the camera on a picture of the given file and takes the photo.</summary>
+		public void Snap(string picture)
+		{
+			Environment.SetEnvironmentVariable("UNITY_CAMERA_IMAGE", picture);
+			Picture.CameraClick();
+			StandIn.Frame();
+			Picture.cameraPicker.GetComponent<UICameraPicker>().TakeSnapshot();
+		}
+
 		public void Record(string wav)
 		{
 			Environment.SetEnvironmentVariable("UNITY_MICROPHONE_WAV", wav);
@@ -317,10 +326,7 @@ public class CardEditorTests : AppHarness
 		Scene s = Categories();
 		s.Panel.GetComponent<UIPanelCategoryNew>().Clear();
 		s.Edit.GetComponent<UICategoryEdit>().GetCard().Name = "Farby";
-		Environment.SetEnvironmentVariable("UNITY_CAMERA_IMAGE", WritePng("camera.png", Color.green));
-		s.Picture.CameraClick();
-		StandIn.Frame();
-		s.Picture.cameraPicker.GetComponent<UICameraPicker>().TakeSnapshot();
+		s.Snap(WritePng("camera.png", Color.green));
 		s.Record(WriteWav("voice.wav", 2000));
 		s.Sound.PlayRecorded();
 		Assert.Equal(2000, Audio.Played.Last().samples);
@@ -473,6 +479,7 @@ public class CardEditorTests : AppHarness
 
 		((UIPanelImagePickerNew)s.Picture).ResetPanel();
 		s.Name("Hruška");
+		s.Snap(WritePng("camera.png", Color.green));
 		s.Tile(12);
 		s.Record(WriteWav("voice.wav", 2000));
 		s.Item<UICategoryItemNewCard>("Jedlo").OnClick();
@@ -480,6 +487,7 @@ public class CardEditorTests : AppHarness
 
 		Model.Symbol.BaseSymbol card = App.GetSymbolById("1000001");
 		Assert.Equal(new[] { "Hruška", "#5C8A47", "1000001" }, new[] { card.Name, card.Color1, card.Sound });
+		Assert.Equal((300, Color.green), (card.GetTexture().width, card.GetTexture().GetPixel(150, 150)));
 		Assert.Equal(new[] { "2" }, App.GetSymbolCategories("1000001"));
 		Assert.True(Exists("Audio", "Card", "1000001.wav"));
 		Assert.Contains("\"Hruška\"", Config);
