@@ -36,6 +36,7 @@ public class UIPanelAdminCreateCategory : MonoBehaviour
         _newCategory.Locale = "vlastne";
         _newCategory.Name = Injector.Resolve<LocalizationService>().Translate(_newCategory.Locale);
         _newCategory.IsCustom = true;
+        Destroy(_texture);
         _texture = TextureSprite.CreateEmptyTexture(512);
         PhotoRawImage.texture = _texture;
         UIInputCategoryName.Initialize(_newCategory);
@@ -55,6 +56,7 @@ public class UIPanelAdminCreateCategory : MonoBehaviour
 
     private void SaveImage(Texture2D texture)
     {
+        Destroy(_texture);
         _texture = texture;
         PhotoRawImage.texture = _texture;
     }

@@ -30,6 +30,7 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
     {
         _app = Injector.Resolve<App>();
         _uiAdminManager = Injector.Resolve<UIAdminManager>();
+        Destroy(_texture);
         _texture = TextureSprite.CreateEmptyTexture(512);
         PhotoRawImage.texture = _texture;
         _shouldSaveSound = false;
@@ -67,6 +68,7 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
 
     private void SaveImage(Texture2D texture)
     {
+        Destroy(_texture);
         _texture = texture;
         PhotoRawImage.texture = _texture;
     }
@@ -126,6 +128,7 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
 
     private void OnDisable()
     {
+        Microphone.End(_microphoneDeviceName);
     }
 
     private void ChangeCategory(Category newCategory) =>

@@ -62,6 +62,7 @@ public class UIPanelCardNew2 : MonoBehaviour
         RenderTexture.active = previous;
         RenderTexture.ReleaseTemporary(temporaryRT);
         File.WriteAllBytes(fullFileName, myTexture2D.EncodeToPNG());
+        Destroy(myTexture2D);
         // Returns true whenever no exception is thrown; a failed write throws rather than
         // returning false.
         return true;
