@@ -219,7 +219,7 @@ public class ConfigurationService
         // The downloaded locale must load before the translations below.
         _localizationService.LoadDownloadedAssetsLocale();
 
-        foreach (Category category in CSVReader.ReadStr<Category>(new StreamReader(Application.persistentDataPath + "/assets/Configs/Categories.json").ReadToEnd()))
+        foreach (Category category in CSVReader.ReadStr<Category>(File.ReadAllText(Application.persistentDataPath + "/assets/Configs/Categories.json")))
         {
             category.Name = _localizationService.Translate(category.Locale);
             _app.AddCategory(category);
@@ -228,7 +228,7 @@ public class ConfigurationService
         if (progressText != null) progressText.text = "40";
         yield return null;
 
-        foreach (BaseSymbol symbol in CSVReader.ReadStr<BaseSymbol>(new StreamReader(Application.persistentDataPath + "/assets/Configs/Symbols.json").ReadToEnd()))
+        foreach (BaseSymbol symbol in CSVReader.ReadStr<BaseSymbol>(File.ReadAllText(Application.persistentDataPath + "/assets/Configs/Symbols.json")))
         {
             symbol.Name = _localizationService.Translate(symbol.Locale);
             _app.AddSymbol(symbol);
@@ -306,9 +306,8 @@ public class ConfigurationService
                 yield return wfs;
             }
 
-            // Only network errors are checked, so an HTTP error body is still written out and
-            // unpacked.
-            if (!webRequest.isNetworkError)
+            // Network and HTTP errors leave the old archive and assets folder as they were.
+            if (!webRequest.isNetworkError && !webRequest.isHttpError)
             {
                 string zipFile = Path.Combine(Application.persistentDataPath, "assets.zip");
                 File.WriteAllBytes(zipFile, webRequest.downloadHandler.data);

@@ -49,17 +49,19 @@ public class AssetsTests : AppHarness
 	}
 
 	[Fact]
-	public void UpdateKeepsTheStateWhenTheDownloadFailsAndKeepsCustomFiles()
+	public void UpdateKeepsTheStateAndTheAssetsWhenTheDownloadFailsAndKeepsCustomFiles()
 	{
 		App.GetSymbolById("1").Name = "Dunčo";
 		App.SaveConfig();
 		string custom = Path.Combine(DataPath, "custom");
 		Directory.CreateDirectory(custom);
+		string assets = Path.Combine(DataPath, "assets");
+		Directory.CreateDirectory(assets);
 		FieldInfo uri = typeof(ConfigurationService).GetField("_assetsUri", BindingFlags.Static | BindingFlags.NonPublic);
 		object assetsUri = uri.GetValue(null);
 		try
 		{
-			// A reply that is not a zip, then an address nothing answers on.
+			// An HTTP error (404), then an address nothing answers on.
 			foreach (string failing in new[] { Server.BaseUrl + "missing.zip", "http://127.0.0.1:1/assets.zip" })
 			{
 				uri.SetValue(null, failing);
@@ -70,6 +72,7 @@ public class AssetsTests : AppHarness
 				Assert.Equal("Dunčo", App.GetSymbolById("1").Name);
 				Assert.Equal(3, App.GetCategoriesCount());
 				Assert.Equal(6, App.GetSymbols().Count);
+				Assert.True(Directory.Exists(assets));
 			}
 		}
 		finally
