@@ -26,11 +26,15 @@ public class LoadConfigHandler : ServerApiHandler<LoadConfigRequestDTO, LoadConf
         } 
         else
         {
-            // An expired token logs the user out; other failures raise no callback.
+            // An expired token logs the user out; other failures get the generic message.
             if(dto.message == "INVALID_TOKEN")
             {
                 Injector.Resolve<UserService>().LogoutUser();
                 OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("chyba_neprihlaseny_pouzivatel"));
+            }
+            else
+            {
+                OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
             }
         }
     }

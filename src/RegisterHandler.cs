@@ -28,11 +28,14 @@ public class RegisterHandler : ServerApiHandler<RegisterRequestDTO, RegisterResp
         }
         else
         {
-            // Only an existing user reports an error; other failure messages leave callers without
-            // a callback.
+            // An existing user gets its own message; any other failure the generic one.
             if (dto.message == "USER_ALREADY_EXISTS")
             {
                 OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("chyba_pouzivatel_existuje"));
+            }
+            else
+            {
+                OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
             }
         }
     }

@@ -8,7 +8,7 @@ public class SaveConfigHandler : ServerApiHandler<SaveConfigRequestDTO, SaveConf
     }
 
     /// <summary>
-    /// Any other failure message ends silently, with neither callback raised.
+    /// An invalid token logs the user out; any other failure gets the generic message.
     /// </summary>
     public override void OnResponse(SaveConfigResponseDTO dto)
     {
@@ -23,6 +23,10 @@ public class SaveConfigHandler : ServerApiHandler<SaveConfigRequestDTO, SaveConf
         {
             Injector.Resolve<UserService>().LogoutUser();
             OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("chyba_neprihlaseny_pouzivatel"));
+        }
+        else
+        {
+            OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
         }
     }
 }

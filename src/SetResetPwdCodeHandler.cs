@@ -8,7 +8,7 @@ public class SetResetPwdCodeHandler : ServerApiHandler<SetResetPwdCodeRequestDTO
     }
 
     /// <summary>
-    /// Only OPERATION_FAILED raises OnError; the message itself serves as the translation key.
+    /// Every failure raises OnError; the message itself serves as the translation key.
     /// </summary>
     public override void OnResponse(SetResetPwdCodeResponseDTO dto)
     {
@@ -18,10 +18,7 @@ public class SetResetPwdCodeHandler : ServerApiHandler<SetResetPwdCodeRequestDTO
         } 
         else
         {
-            if (dto.message == "OPERATION_FAILED")
-            {
-                OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
-            }
+            OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
         }
     }
 }

@@ -29,10 +29,7 @@ public class ValidateResetPwdCodeHandler : ServerApiHandler<ValidateResetPwdCode
         } 
         else
         {
-            if(dto.message == "OPERATION_FAILED")
-            {
-                OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
-            }
+            OnError?.Invoke(Injector.Resolve<LocalizationService>().Translate("Pri operácii nastala chyba!"));
         }
     }
 }
