@@ -9,6 +9,7 @@ public class UILayoutGroup : GridLayoutGroup, IScreenChangeHandler, IRefreshable
     private bool _needRefresh;
     private double lastWidth;
     private double lastHeight;
+    private int lastCount;
 
     public new void Start()
     {
@@ -33,7 +34,7 @@ public class UILayoutGroup : GridLayoutGroup, IScreenChangeHandler, IRefreshable
 
     void _InitializeSize()
     {
-        if (lastWidth == rectTransform.rect.width && lastHeight == rectTransform.rect.height)
+        if (lastWidth == rectTransform.rect.width && lastHeight == rectTransform.rect.height && lastCount == _count)
         {
             return;
         }
@@ -55,6 +56,7 @@ public class UILayoutGroup : GridLayoutGroup, IScreenChangeHandler, IRefreshable
         spacing = new Vector2(5, 5);
         lastWidth = rectTransform.rect.width;
         lastHeight = rectTransform.rect.height;
+        lastCount = _count;
     }
 
     protected override void OnRectTransformDimensionsChange()

@@ -210,6 +210,22 @@ public class EmotionsTests : AppHarness
 	}
 
 	[Fact]
+	public void LotoResetAfterTheActiveEmotionsChangeSizesTheCellsForTheNewCount()
+	{
+		var game = Game(GameType.Loto);
+		var grid = game.LotoBoard.GetComponentInChildren<UILayoutGroup>();
+		Vector2 twelve = grid.cellSize;
+		App.RemoveActiveEmotion(Model.Emotion.Type.smutny);
+		game.ResetGame();
+		StandIn.Frame();
+
+		var fresh = Game(GameType.Loto).LotoBoard.GetComponentInChildren<UILayoutGroup>();
+		Assert.Equal(10, fresh.transform.childCount);
+		Assert.NotEqual(twelve, fresh.cellSize);
+		Assert.Equal(fresh.cellSize, grid.cellSize);
+	}
+
+	[Fact]
 	public void LotoErrorsEndTheLevelAtTheLimitAndItsResetKeepsTheLevel()
 	{
 		App.EmotionsGameLotoLevel = 2;
