@@ -24,7 +24,17 @@ public class UITextBestFitAdvanced : MonoBehaviour, IScreenChangeHandler
 	
 	// Update is called once per frame
 	void Update () {
-		
+		// Starts another pass each time one ends unfinished, until the sizes are set.
+		if (!_checkTextSizeDone && !_running)
+		{
+			StartCoroutine(_TextSizeAllign());
+		}
+	}
+	
+	// Deactivation stops the coroutine, so the next Update starts it again.
+	void OnDisable()
+	{
+		_running = false;
 	}
 	
 	/// <summary>
