@@ -28,7 +28,7 @@ public class LocalizationService
     public void LoadDownloadedAssetsLocale()
     {
         _app = Injector.Resolve<App>();
-        foreach (Locale locale in CSVReader.ReadStr<Locale>(new StreamReader(Application.persistentDataPath + "/assets/Configs/Locale.json").ReadToEnd()))
+        foreach (Locale locale in CSVReader.ReadStr<Locale>(File.ReadAllText(Application.persistentDataPath + "/assets/Configs/Locale.json")))
         {
             _locales[locale.Id] = locale;
         }

@@ -17,10 +17,10 @@ public class UIAndroid_IOS : MonoBehaviour, IConditionalPanel
     }
 
     /// <summary>
-    /// Returns false unconditionally, so Awake always hides this panel.
+    /// True on Android and iOS only, so Awake hides this panel elsewhere.
     /// </summary>
     public bool ShouldBeVisible()
     {
-        return false;
+        return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
     }
 }

@@ -25,12 +25,17 @@ public class UIPlatformPanel : MonoBehaviour, IConditionalPanel
     }
 
     /// <summary>
-    /// Only PlatformWindows is read when deciding visibility.
+    /// The flag of the platform the app runs on decides; an editor counts as its system's player.
     /// </summary>
     public bool ShouldBeVisible()
     {
-        if (PlatformWindows)
-            return true;
+        switch (Application.platform)
+        {
+            case RuntimePlatform.WindowsPlayer: case RuntimePlatform.WindowsEditor: return PlatformWindows;
+            case RuntimePlatform.OSXPlayer: case RuntimePlatform.OSXEditor: return PlatformOSX;
+            case RuntimePlatform.Android: return PlatformAndroid;
+            case RuntimePlatform.IPhonePlayer: return PlatformIOS;
+        }
         return false;
     }
 
