@@ -16,6 +16,10 @@ public class GameBehavior : MonoBehaviour
 	protected int _levelRemainingErrorCount = -1;
 	/** indikátor, či sa prekročil číslo maximálneho možného počtu chýb v danom leveli */
 	protected bool _errorLimitFlag = false;
+	/** set while an answer's result is shown; further answers are ignored until it is cleared */
+	protected bool _matchPending = false;
+	/** counts the popups shown with a timeout, so only the latest one's timer hides it */
+	private int _autoHideCount = 0;
 	/** indikátor posledného odkliknutého emocionálneho stavu (typu pomocníka) */
 	protected Emotion.Type _lastEmotionType = Emotion.Type.nahnevany;	// default
 	protected static Color _colorGray=new Color(0,0,0);
@@ -96,6 +100,15 @@ public class GameBehavior : MonoBehaviour
 
     void Update()
     {
+    }
+
+    /// <summary>
+    /// Hiding the screen stops its coroutines, the result's one too, so its answer no longer
+    /// blocks the next.
+    /// </summary>
+    void OnDisable()
+    {
+    	_matchPending = false;
     }
 
     // zobrazit aktuálny level a predbežné skóre
@@ -232,13 +245,17 @@ public class GameBehavior : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the popup after timeout seconds; a popup reopened meanwhile is still hidden by the
-    /// earlier coroutine.
+    /// Hides the popup after timeout seconds; a popup reopened meanwhile is left to its own,
+    /// later timer.
     /// </summary>
     System.Collections.IEnumerator _AutoHide(string popupName, float timeout)
     {
+    	int shown = ++_autoHideCount;
     	yield return new WaitForSeconds(timeout);
-       	HidePopup(popupName);
+    	if (shown == _autoHideCount)
+    	{
+       		HidePopup(popupName);
+       	}
     }
 
 	public void HidePopup(string popupName)

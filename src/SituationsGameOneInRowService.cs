@@ -5,7 +5,7 @@ public class SituationsGameOneInRowService : EmotionsGameService
 {
     /// <summary>
     /// This hides the base constant rather than replacing it. Inherited methods that are not
-    /// overridden, such as GetLevelCount, keep using the base value, which is why each level method
+    /// overridden keep using the base value, which is why each level method, GetLevelCount too,
     /// is overridden here.
     /// </summary>
     protected const int LAST_LIST_INDEX = 2;
@@ -27,6 +27,11 @@ public class SituationsGameOneInRowService : EmotionsGameService
             { 1, new GameLevel(GameType.OneInRow, ArtifactType.MojZastupca, ArtifactType.SituationPhotos, -1, 3, 10) },
             { 2, new GameLevel(GameType.OneInRow, ArtifactType.MojZastupca, ArtifactType.SituationCartoons, -1, 3, 10) },
         };
+    }
+
+    public override int GetLevelCount()
+    {
+        return LAST_LIST_INDEX;
     }
 
     /// <summary>

@@ -116,8 +116,15 @@ public class UIEmotionOneInRow : GameBehavior
         return _currentEmotionType;
     }
 
+    /// <summary>
+    /// A click while the last answer's result is still shown is ignored.
+    /// </summary>
     public void EmotionClicked(Basic emotion)
     {
+        if (_matchPending)
+        {
+            return;
+        }
         if (_emi == null)
         {
             _emi = new EmotionMatchItem();
@@ -143,6 +150,7 @@ public class UIEmotionOneInRow : GameBehavior
         }
         // The result is shown at once and cleared after one second, when the next round is set up.
         BroadcastMessage("EmotionMatch", _emi);
+        _matchPending = true;
         StartCoroutine(WaitAndClearMatch());
 
     }
@@ -159,6 +167,7 @@ public class UIEmotionOneInRow : GameBehavior
     public IEnumerator WaitAndClearMatch()
     {
         yield return new WaitForSeconds(1);
+        _matchPending = false;
         _emi.clearMatch = true;
         BroadcastMessage("EmotionMatch", _emi);
         if (_emi.match)

@@ -188,10 +188,11 @@ public class UISituation : GameBehavior, IRefreshable
     }
 
     /// <summary>
-    /// Nothing happens until the emotion list has reported a selection.
+    /// Nothing happens until the emotion list has reported a selection, nor while the last
+    /// answer's result is shown.
     /// </summary>
     public virtual void ConfirmSelection(){
-        if (this._selectedEmotion == null) {
+        if (this._selectedEmotion == null || this._matchPending) {
             return;
         }
 
@@ -209,6 +210,7 @@ public class UISituation : GameBehavior, IRefreshable
         }
         this.SituationMatch(this._emi);
 
+        this._matchPending = true;
         StartCoroutine(this.WaitAndClearMatch());
     }
 
@@ -218,6 +220,7 @@ public class UISituation : GameBehavior, IRefreshable
     /// </summary>
     public IEnumerator WaitAndClearMatch() {
         yield return new WaitForSeconds(1f);
+        this._matchPending = false;
         this._emi.clearMatch = true;
         this.SituationMatch(this._emi);
         if (this._emi.match)
@@ -393,14 +396,14 @@ public class UISituation : GameBehavior, IRefreshable
     }
 
     /// <summary>
-    /// Moves in 90 equal steps about 0.01 s apart; the loop only ends once x, y and scale all reach
-    /// their targets from below.
+    /// Moves in 90 equal steps about 0.01 s apart, towards targets on either side; the loop ends once
+    /// x, y and scale all reach their targets, which are then set exactly.
     /// </summary>
     public IEnumerator ShowPosition(RectTransform rt, Vector3 oldPosition, float newPositionX, float newPositionY, float oldZoom, float newZoom, bool showDelay) {
         float x = oldPosition.x;
         float y = oldPosition.y;
-        float diffX = Math.Abs(newPositionX - x);
-        float diffY = Math.Abs(newPositionY - y);
+        float diffX = newPositionX - x;
+        float diffY = newPositionY - y;
         float diffScale = Math.Abs(oldZoom - newZoom);
         float step = 90;
 
@@ -409,11 +412,11 @@ public class UISituation : GameBehavior, IRefreshable
             yield return new WaitForSeconds(1.5f);
         }
 
-        while (x < newPositionX || y < newPositionY || oldZoom < newZoom) {
-            if (y > newPositionY) {
+        while ((newPositionX - x) * diffX > 0 || (newPositionY - y) * diffY > 0 || oldZoom < newZoom) {
+            if ((y - newPositionY) * diffY > 0) {
                 y = newPositionY;
             }
-            if (x > newPositionX) {
+            if ((x - newPositionX) * diffX > 0) {
                 x = newPositionX;
             }
             if (oldZoom > newZoom)
@@ -427,6 +430,8 @@ public class UISituation : GameBehavior, IRefreshable
             y += diffY/step;
             oldZoom += diffScale/step;
         }   
+        rt.localPosition = new Vector3(newPositionX, newPositionY, 0);
+        rt.localScale = new Vector3(newZoom, newZoom, newZoom);
     }
 
     /// <summary>

@@ -57,7 +57,8 @@ public class UISituationEmotionList : UIEmotionsList
     {
 		SimpleScrollSnap simpleScrollSnap = this.gameObject.GetComponent<SimpleScrollSnap>();
         int currentIndex = simpleScrollSnap.CurrentPanel;
-        if (simpleScrollSnap.Panels != null) {
+        this._currentEmotionIndex = currentIndex;
+        if (simpleScrollSnap.Panels != null && simpleScrollSnap.Panels.Length > 0) {
             UIEmotionItem selectedItem = simpleScrollSnap.Panels[currentIndex].GetComponent<UIEmotionItem>();
             this.SendMessageUpwards("EmotionSelected", selectedItem.GetEmotion());
         }

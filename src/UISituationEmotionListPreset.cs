@@ -23,6 +23,7 @@ public class UISituationEmotionListPreset : UISituationEmotionList
         }
 
         int index = 0;
+        this._presetEmotionIndex = 0;
         foreach (Model.Emotion.Type item in Model.Emotion.Basic.GetEmotions())
         {
             simpleScrollSnap.AddToBack(this.EmotionsListItem);

@@ -84,11 +84,16 @@ public class UISituationResolve: GameBehavior
 	}
 
     /// <summary>
-    /// After one second the marker is cleared; only a match moves on to a new picture.
+    /// After one second the marker is cleared; only a match moves on to a new picture. Clicks
+    /// within that second share the match item, so only the first step to end acts on it.
     /// </summary>
     public virtual IEnumerator WaitAndClearMatch()
     {
         yield return new WaitForSeconds(1f);
+        if (_emi.clearMatch)
+        {
+            yield break;
+        }
         _emi.clearMatch = true;
         this.BroadcastMessage("EmotionMatch", _emi);
         if (_emi.match)

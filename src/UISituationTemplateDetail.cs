@@ -55,6 +55,8 @@ public class UISituationTemplateDetail : MonoBehaviour, IScreenChangeHandler
         _GetImageT();
         _GetZoomT();
         _zoomText.GetComponent<Text>().text = ZOOM_IN;
+        _image.localScale = new Vector3(1, 1, 1);
+        _zoomed = false;
         string gender = Injector.Resolve<App>().Gender;
         GameObject image = _image.gameObject;
         Injector.Resolve<DrawingServiceSituation>().DrawSituationDetail(templateItem, gender, image);
@@ -72,8 +74,8 @@ public class UISituationTemplateDetail : MonoBehaviour, IScreenChangeHandler
         HideOKFail();
         _triggerInitiated = true;
         _detail.Find("InfoPanel").Find("Panel").Find("Text").GetComponent<Text>().text = templateItem.Text;
-        // Toggles rather than sets, so the info panel's visibility flips on each Initialize
-        // instead of always opening.
+        // Each new template opens with its info panel shown.
+        _infoDisplayed = false;
         OnInfoToggle();
     }
 

@@ -30,8 +30,8 @@ public class UISituationTemplateListPicker : UISituationTemplateList
 
         foreach (string situation in situations)
         {
-            // Renames the prefab asset itself before cloning so the clone gets the situation key
-            // without Unity's "(Clone)" suffix.
+            // Renames the prefab asset itself before cloning, so the clone is named by the situation
+            // key with Unity's "(Clone)" suffix, which ReorderSituation cuts off.
             ListItemPrefab.name = situation;
             GameObject item = Instantiate(ListItemPrefab, scrollRect.content.transform);
             UISituationTemplateListItemPicker templateItem = item.GetComponent<UISituationTemplateListItemPicker>();

@@ -301,6 +301,7 @@ public class EmotionsTests : AppHarness
 		var score = Txt(game, "SAPanel/LevelScorePanel/OK");
 		string first = Shown(game);
 		var right = Answer(game, true, frames: 0);
+		right.ItemClick(); // ignored while the result shows
 		Assert.True(Checked(right));
 		Assert.Equal("1/10 \uE068", score.text);
 		StandIn.Frames(21);

@@ -177,7 +177,9 @@ public class SituationsTests : AppHarness
 		StandIn.Frames(200);
 		Assert.True(Active(game, "SAPanel/Detail/ConfirmSelection"));
 
+		// A second tap while the result shows is ignored.
 		Choose(emotions, "smutny");
+		game.ConfirmSelection();
 		game.ConfirmSelection();
 		Assert.True(Active(game, "SAPanel/Detail/EmotionFail"));
 		StandIn.Frames(21);
@@ -189,11 +191,13 @@ public class SituationsTests : AppHarness
 		{
 			Choose(emotions, emotion);
 			game.ConfirmSelection();
+			game.ConfirmSelection();
 			Assert.True(Active(game, "SAPanel/Detail/EmotionOK"));
 			StandIn.Frames(21);
 			if (emotion == "vesely")
 			{
 				Assert.Equal("Kamarát mi zobral lopatku.", Text(game, "SAPanel/Detail/InfoPanel/Panel/Text"));
+				Assert.Equal("", Text(game, "SAPanel/PopupDone/Text"));
 			}
 		}
 		Assert.True(Active(game, "SAPanel/PopupDone"));

@@ -36,6 +36,11 @@ namespace Model
             };
         }
 
+        public override int GetLevelCount()
+        {
+            return LAST_LIST_INDEX;
+        }
+
         public override bool IsLastLevel()
         {
             // 5 is one past the last key in _levels. Adding a level requires changing this value
