@@ -116,11 +116,11 @@ public class UIPrintSelected : MonoBehaviour
     {
         // An existing file is never overwritten; a number is appended instead, e.g. "AuKid-Karty
         // (2).pdf".
-        string ffff = Path.Combine(Application.persistentDataPath, "AuKid-Karty.pdf");
-        ffff = NextAvailableFilename(ffff);
-        _document.Save(ffff);
+        string fileName = Path.Combine(Application.persistentDataPath, "AuKid-Karty.pdf");
+        fileName = NextAvailableFilename(fileName);
+        _document.Save(fileName);
 
-        Application.OpenURL(ffff);
+        Application.OpenURL(fileName);
 
         Canvas.SetActive(true);
     }
@@ -242,13 +242,13 @@ public class UIPrintSelected : MonoBehaviour
         
         XImage img = XImage.FromStream(stream);
         int margin = 14;
-        int margin2 = 10;
+        int spacing = 10;
         // e.g. with pw 595 and 3 per row: (595 - 14 - 30) / 3 = 183 wide, 244 high.
-        int width = (int)((pw - margin - _printSize.getCountOnRow() * margin2) / _printSize.getCountOnRow());
+        int width = (int)((pw - margin - _printSize.getCountOnRow() * spacing) / _printSize.getCountOnRow());
         int height = (int)(width  / 0.75);
 
-        int x = margin + (_exportOnPageIndex % _printSize.getCountOnRow()) * width + (_exportOnPageIndex % _printSize.getCountOnRow()) * margin2;
-        int y = margin + (_exportOnPageIndex / _printSize.getCountOnRow()) * height + (_exportOnPageIndex / _printSize.getCountOnRow()) * margin2;
+        int x = margin + (_exportOnPageIndex % _printSize.getCountOnRow()) * width + (_exportOnPageIndex % _printSize.getCountOnRow()) * spacing;
+        int y = margin + (_exportOnPageIndex / _printSize.getCountOnRow()) * height + (_exportOnPageIndex / _printSize.getCountOnRow()) * spacing;
 
         _gfx.DrawImage(img, x, y, width, height);
 
