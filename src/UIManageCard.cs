@@ -35,11 +35,11 @@ public class UIManageCard : MonoBehaviour
 		{
 			app.AddSymbol(card);
 
-			var ids = PanelCategoriesPicker.
+			var categories = PanelCategoriesPicker.
 				GetComponent<UICategoriesPickerNewCardPanel>().
 				GetSelectedCategories();
 			
-			foreach (Category category in ids)
+			foreach (Category category in categories)
 			{
 				category.AddSymbol(card);
 			}

@@ -31,7 +31,7 @@ public class UIPanelSequenceRow : MonoBehaviour
 
         foreach (var s in sequenceSymbol)
         {
-            var row = Instantiate(SequenceCard, SequenceContent).GetComponent<UICardSequenceItem>();
+            var item = Instantiate(SequenceCard, SequenceContent).GetComponent<UICardSequenceItem>();
             // Unnamed symbols get their name translated from Locale; this changes the symbol
             // object itself.
             if (s.Name == null || s.Name.Length == 0)
@@ -39,7 +39,7 @@ public class UIPanelSequenceRow : MonoBehaviour
                 s.Name = loc.Translate(s.Locale);
             }
             
-            row.Initialize(s);
+            item.Initialize(s);
         }
 
         var buttons = RowButtonsPanel.GetComponentsInChildren<UIButtonSequenceRow>();

@@ -37,10 +37,10 @@ public class UIPanelTaskSequenceRow : UIPanelSequenceRow
 
         // The first row button found under this object is initialized again. It may be one of the
         // row buttons already handled above.
-        UIButtonTaskSequenceRow bbb = base.gameObject.GetComponentInChildren<UIButtonTaskSequenceRow>();
-        if (bbb != null)
+        UIButtonTaskSequenceRow rowButton = gameObject.GetComponentInChildren<UIButtonTaskSequenceRow>();
+        if (rowButton != null)
         {
-            bbb.Initialize(taskModel);
+            rowButton.Initialize(taskModel);
         }
     }
 

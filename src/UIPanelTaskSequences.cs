@@ -58,8 +58,8 @@ public class UIPanelTaskSequences : UIPanelSequences
         int counter = 0;
         foreach (GameObject g in _sequenceRows)
         {
-            UIPanelTaskSequenceRow uISymbol = g.GetComponent<UIPanelTaskSequenceRow>();
-            if (uISymbol.GetId() == sequenceId)
+            UIPanelTaskSequenceRow row = g.GetComponent<UIPanelTaskSequenceRow>();
+            if (row.GetId() == sequenceId)
             {
                 GameObject.Destroy(_sequenceRows[counter]);
                 _sequenceRows.RemoveAt(counter);

@@ -27,10 +27,10 @@ public class UIPanelTasks : UIPanelSymbols
             addSymbol.Initialize(category);
         }
 
-        UIPanelSymbolNew uISymbolAdd = null;
+        UIPanelSymbolNew uIPanelSymbolNew = null;
         if (PanelSymbolEdit != null)
         {
-            uISymbolAdd = PanelSymbolEdit.GetComponent<UIPanelSymbolNew>();
+            uIPanelSymbolNew = PanelSymbolEdit.GetComponent<UIPanelSymbolNew>();
         }
 
         foreach (Model.Symbol.BaseSymbol symbol in _category.GetSymbols())
@@ -50,7 +50,7 @@ public class UIPanelTasks : UIPanelSymbols
                 {
                     UISymbolSelectPopup uISymbolSelectPopup = g.GetComponent<UISymbolSelectPopup>();
                     uISymbolSelectPopup.Initialize(symbol);
-                    uISymbolSelectPopup.SetPanelSymbolEdit(uISymbolAdd);
+                    uISymbolSelectPopup.SetPanelSymbolEdit(uIPanelSymbolNew);
                     uISymbolSelectPopup.SetCurrentRefreshSymbolList(this);
                 }
 
