@@ -57,14 +57,14 @@ public class SequenceModel : IConfigurable
         foreach (string symbolCsv in symbolIds)
         {
             string[] csvArray = symbolCsv.Split('|');
-            Model.Symbol.BaseSymbol columeData = _getApp().GetSymbolById(csvArray[0]);
-            if (columeData == null)
+            Model.Symbol.BaseSymbol storedSymbol = _getApp().GetSymbolById(csvArray[0]);
+            if (storedSymbol == null)
             {
                 UnityEngine.Debug.LogError("Cant find sequenceSymbol for symbolId:" + csvArray[0]);
             }
             else
             {
-                SequenceSymbol symbol = new SequenceSymbol(columeData);
+                SequenceSymbol symbol = new SequenceSymbol(storedSymbol);
 
                 foreach (string data in csvArray)
                 {

@@ -103,10 +103,10 @@ public class TaskModel : SequenceModel
     /// </summary>
     public static TaskSymbol[] getTaskSymbols(int TaskId)
     {
-        TaskModel models = TaskModel.GetSequence(TaskId);
+        TaskModel task = TaskModel.GetSequence(TaskId);
         App app = Injector.Resolve<App>();
 
-        string[] sequence = models.sequence.Split(',');
+        string[] sequence = task.sequence.Split(',');
         TaskSymbol[] taskSymbols = new TaskSymbol[sequence.Length];
         int j = 0;
         foreach (string item in sequence)

@@ -68,9 +68,9 @@ public class UIPanelColors : MonoBehaviour {
         _presetCardColors();
         // Each call instantiates a full set of tiles; none are removed here.
         foreach (string color in CardColor.colors) {
-            GameObject _newTile = Instantiate(CardColorTile, Content);
-            _newTile.GetComponent<UICardColorTile>().Initialize(color, this);
-            Image image = _newTile.GetComponent<Image>();
+            GameObject newTile = Instantiate(CardColorTile, Content);
+            newTile.GetComponent<UICardColorTile>().Initialize(color, this);
+            Image image = newTile.GetComponent<Image>();
             image.color = CardColor.GetColorFromHexStr(color);
         }
     }

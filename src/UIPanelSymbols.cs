@@ -84,11 +84,11 @@ public class UIPanelSymbols : MonoBehaviour, IRefreshable
             item.SetActive(true);
             // Items with UICardButtonItem feed the sequence panel; others are expected to be
             // select popups tied to the edit panel.
-            UICardButtonItem keepUiCardButtonItem = item.GetComponent<UICardButtonItem>();
-            if (keepUiCardButtonItem != null)
+            UICardButtonItem uiCardButtonItem = item.GetComponent<UICardButtonItem>();
+            if (uiCardButtonItem != null)
             {
-                keepUiCardButtonItem.SetPanelCard(uiPanelCard);
-                keepUiCardButtonItem.Initialize(s);
+                uiCardButtonItem.SetPanelCard(uiPanelCard);
+                uiCardButtonItem.Initialize(s);
             }
             else
             {
