@@ -53,9 +53,7 @@ public class UIAudioRecorderCategory : UIAudioRecorder
     {
         // Relative path; callers prefix Application.persistentDataPath when reading. For id "abc"
         // it gives custom/Audio/Category/abc.wav.
-        var path = Path.Combine("custom", "Audio", "Category", cardId + ".wav");
-
-        return path;
+        return Path.Combine("custom", "Audio", "Category", cardId + ".wav");
     }
 
     /// <summary>

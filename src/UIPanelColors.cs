@@ -54,7 +54,7 @@ public class UIPanelColors : MonoBehaviour {
     }
 
     protected virtual void _presetCardColors() {
-        SequenceSymbol symbol = (SequenceSymbol) _uiPanelCard.GetCard();
+        SequenceSymbol symbol = _uiPanelCard.GetCard();
 
         if(symbol == null) {
             return;
@@ -86,7 +86,7 @@ public class UIPanelColors : MonoBehaviour {
             _backColorHex = hexColor;
         }
 
-        SequenceSymbol symbol= (SequenceSymbol) _uiPanelCard.GetCard();
+        SequenceSymbol symbol= _uiPanelCard.GetCard();
         symbol.Color1 = _frontColorHex;
         symbol.Color2 = _backColorHex;
 

@@ -34,7 +34,7 @@ public class UIPanelImagePickerCategory : UIPanelImagePicker {
 		}
 			
 		
-		((UIPanelCategory)_uiPanelCard).Refresh(category);
+		_uiPanelCard.Refresh(category);
 		
 		
 		
@@ -50,7 +50,7 @@ public class UIPanelImagePickerCategory : UIPanelImagePicker {
 		Category category = ((UIPanelCategory)_uiPanelCard).GetCard();
 		category.SetTexture(imageTexture);
 
-		((UIPanelCategory)_uiPanelCard).Refresh(category);
+		_uiPanelCard.Refresh(category);
 		_activateButton(DeleteButton.GetComponent<Button>(), category.GetTexture() != null);
 
 	}
@@ -62,7 +62,7 @@ public class UIPanelImagePickerCategory : UIPanelImagePicker {
 		Category category = ((UIPanelCategory)_uiPanelCard).GetCard();
 		category.SetTexture(texture2d);
 
-		((UIPanelCategory)_uiPanelCard).Refresh(category);
+		_uiPanelCard.Refresh(category);
 		_activateButton(DeleteButton.GetComponent<Button>(), category.GetTexture() != null);
 
 	}

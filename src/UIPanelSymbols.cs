@@ -75,9 +75,8 @@ public class UIPanelSymbols : MonoBehaviour, IRefreshable
             var item = count < _llSymbols.Count ? _llSymbols[count] : null;
             if (item == null)
             {
-                var itemNext = Instantiate(ButtonSymbolPrefab, Vector3.zero, Quaternion.identity, this.ContentGO);
-                _llSymbols.Add(itemNext);
-                item = itemNext;
+                item = Instantiate(ButtonSymbolPrefab, Vector3.zero, Quaternion.identity, this.ContentGO);
+                _llSymbols.Add(item);
             }
            
 

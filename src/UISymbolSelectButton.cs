@@ -19,9 +19,8 @@ public class UISymbolSelectButton : MonoBehaviour
     /// </summary>
     public void Initialize(bool selected)
     {
-        var gameobject = this.gameObject;
-        Text checkmark = gameobject.GetComponentInChildren<Text>(true);
-        Image background = gameobject.GetComponent<Image>();
+        Text checkmark = gameObject.GetComponentInChildren<Text>(true);
+        Image background = gameObject.GetComponent<Image>();
         checkmark.gameObject.SetActive(selected);
         if (selected)
         {
