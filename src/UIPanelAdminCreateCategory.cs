@@ -24,10 +24,10 @@ public class UIPanelAdminCreateCategory : MonoBehaviour
         
         _app = Injector.Resolve<App>();
         _uiAdminManager = Injector.Resolve<UIAdminManager>();
-        var n = _app.GetCategoriesCount();
-        while (_app.GetCategoryById("cat" + (n + 1)) != null) n++;
+        var numberOfCategories = _app.GetCategoriesCount();
+        while (_app.GetCategoryById("cat" + (numberOfCategories + 1)) != null) numberOfCategories++;
         _newCategory = new Category();
-        _newCategory.Id = "cat" + (n + 1);
+        _newCategory.Id = "cat" + (numberOfCategories + 1);
         _newCategory.Border = _newCategory.Id + "_image";
         _newCategory.Color1 = "";
         _newCategory.Color2 = "";
