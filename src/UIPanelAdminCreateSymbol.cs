@@ -57,13 +57,13 @@ public class UIPanelAdminCreateSymbol : MonoBehaviour
     public void PickImage()
     {
         var galleryService = Injector.Resolve<GalleryService>();
-        galleryService.PickImage((Action<Texture2D>)SaveImage);
+        galleryService.PickImage(SaveImage);
     }
 
     public void TakePhoto()
     {
         var cameraService = Injector.Resolve<CameraService>();
-        cameraService.TakePhoto(cameraPicker, (Action<Texture2D>)SaveImage);
+        cameraService.TakePhoto(cameraPicker, SaveImage);
     }
 
     private void SaveImage(Texture2D texture)
