@@ -57,8 +57,8 @@ public class UIPanelAdminUnregister : MonoBehaviour, IRefreshable
         UserService userService = Injector.Resolve<UserService>();
         userService.LogoutUser();
 
-        UIAuthManager uiAdminManager = Injector.Resolve<UIAuthManager>();
-        uiAdminManager.OpenAuthPanel();
+        UIAuthManager uiAuthManager = Injector.Resolve<UIAuthManager>();
+        uiAuthManager.OpenAuthPanel();
 
         // Removing cred.dat keeps stored credentials from being used after the account is gone.
         string fileCred = Path.Combine(Application.persistentDataPath, "cred.dat");
