@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-	public class DownloadHandler : IDisposable
+	public class DownloadHandler
 	{
 		internal byte[] _data;
 
@@ -21,10 +21,6 @@ namespace UnityEngine.Networking
 		public string text
 		{
 			get { return _data == null ? null : Encoding.UTF8.GetString(_data); }
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 
@@ -84,17 +80,13 @@ namespace UnityEngine.Networking
 		}
 	}
 
-	public sealed class UploadHandlerRaw : IDisposable
+	public sealed class UploadHandlerRaw
 	{
 		internal readonly byte[] _data;
 
 		public UploadHandlerRaw(byte[] data)
 		{
 			_data = data;
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

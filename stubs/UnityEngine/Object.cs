@@ -51,7 +51,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Deferred to the end of the frame, as in Unity.</summary>
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
 		{
 			if (obj)
 			{

@@ -16,7 +16,6 @@ namespace UnityEngine
 
 	public enum RenderTextureReadWrite
 	{
-		Default = 0,
 		Linear = 1
 	}
 
@@ -173,15 +172,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] EncodeToJPG(int quality = 75)
-		{
-			using (MemoryStream stream = new MemoryStream())
-			{
-				new ImageWriter().WriteJpg(TopDown(), _width, _height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, quality);
-				return stream.ToArray();
-			}
-		}
-
 		private byte[] TopDown()
 		{
 			byte[] data = new byte[_width * _height * 4];
@@ -238,11 +228,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)

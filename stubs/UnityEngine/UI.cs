@@ -24,11 +24,6 @@ namespace UnityEngine.Events
 			_listeners.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			_listeners.Remove(call);
-		}
-
 		public void RemoveAllListeners()
 		{
 			_listeners.Clear();
@@ -53,11 +48,6 @@ namespace UnityEngine.Events
 			_listeners.Add(call);
 		}
 
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			_listeners.Remove(call);
-		}
-
 		public void RemoveAllListeners()
 		{
 			_listeners.Clear();
@@ -77,23 +67,7 @@ namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour
 	{
-		protected virtual void Awake()
-		{
-		}
-
-		protected virtual void OnEnable()
-		{
-		}
-
 		protected virtual void Start()
-		{
-		}
-
-		protected virtual void OnDisable()
-		{
-		}
-
-		protected virtual void OnDestroy()
 		{
 		}
 
@@ -155,10 +129,7 @@ namespace UnityEngine.UI
 	public struct ColorBlock
 	{
 		public Color normalColor;
-		public Color highlightedColor;
-		public Color pressedColor;
 		public Color selectedColor;
-		public Color disabledColor;
 	}
 
 	public class Selectable : UIBehaviour
@@ -167,10 +138,7 @@ namespace UnityEngine.UI
 		public ColorBlock colors = new ColorBlock
 		{
 			normalColor = Color.white,
-			highlightedColor = Color.white,
-			pressedColor = Color.white,
-			selectedColor = Color.white,
-			disabledColor = Color.white
+			selectedColor = Color.white
 		};
 
 		public virtual void Select()
@@ -215,17 +183,11 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		[Serializable]
-		public class SubmitEvent : UnityEvent<string>
-		{
-		}
-
-		[Serializable]
 		public class OnChangeEvent : UnityEvent<string>
 		{
 		}
 
 		private string _text = "";
-		public SubmitEvent onEndEdit = new SubmitEvent();
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 
 		public string text
@@ -303,7 +265,6 @@ namespace UnityEngine.UI
 	{
 		public Vector2 cellSize = new Vector2(100f, 100f);
 		public Vector2 spacing;
-		public int constraintCount = 2;
 	}
 
 	public class CanvasScaler : UIBehaviour
