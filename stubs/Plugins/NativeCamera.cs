@@ -4,7 +4,6 @@ public static class NativeCamera
 	public enum Permission
 	{
 		Denied = 0,
-		Granted = 1,
-		ShouldAsk = 2
+		Granted = 1
 	}
 }
