@@ -93,9 +93,9 @@ public class ConfigurationService
             _app.Tasks.Clear();
             if (config.Tasks != null)
             {
-                foreach (TaskModel tasks in config.Tasks)
+                foreach (TaskModel task in config.Tasks)
                 {
-                    _app.AddTask(tasks, false);
+                    _app.AddTask(task, false);
                 }
             }
 
@@ -125,7 +125,7 @@ public class ConfigurationService
             else
             {
                 // With no saved list, every emotion type starts active.
-                foreach (Model.Emotion.Type ae in (Model.Emotion.Type[])System.Enum.GetValues(typeof(Model.Emotion.Type)))
+                foreach (Model.Emotion.Type ae in System.Enum.GetValues(typeof(Model.Emotion.Type)))
                 {
                     _app.ActiveEmotions.Add(ae);
                 }
@@ -148,29 +148,29 @@ public class ConfigurationService
             _app.ActiveSituations.Clear();
             if (config.ActiveSituations != null)
             {
-                foreach (string act in config.ActiveSituations)
+                foreach (string situation in config.ActiveSituations)
                 {
-                    _app.ActiveSituations.Add(act);
+                    _app.ActiveSituations.Add(situation);
                 }
             }
 
             _app.OrderedSituations.Clear();
             if (config.OrderedSituations != null)
             {
-                foreach (string act in config.OrderedSituations)
+                foreach (string situation in config.OrderedSituations)
                 {
-                    _app.OrderedSituations.Add(act);
+                    _app.OrderedSituations.Add(situation);
                 }
             }
 
             _app.SituationsEmotion.Clear();
             if (config.SituationsEmotion != null)
             {
-                foreach (SituationEmotion act in config.SituationsEmotion)
+                foreach (SituationEmotion situationEmotion in config.SituationsEmotion)
                 {
                     // Entries are added through SetSituationEmotion, so the app applies its own
                     // rules to repeats.
-                    _app.SetSituationEmotion(act.Situation, act.Emotion);
+                    _app.SetSituationEmotion(situationEmotion.Situation, situationEmotion.Emotion);
                 }
             }
 
