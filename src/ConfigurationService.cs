@@ -253,7 +253,7 @@ public class ConfigurationService
         string assetPath = Path.Combine(Application.persistentDataPath, "custom");
         if (Directory.Exists(assetPath)) Directory.Delete(assetPath, true);
 
-        yield return LoadWebConfiguration3(progressText);
+        yield return LoadWebConfiguration(progressText);
 
         // The config is saved after the download, so it holds the downloaded categories and
         // symbols.
@@ -266,14 +266,14 @@ public class ConfigurationService
         if (progressText != null) progressText.text = "100";
     }
 
-    public IEnumerator LoadWebConfiguration3(Text progressText = null)
+    public IEnumerator LoadWebConfiguration(Text progressText = null)
     {
         yield return DownloadAssets(progressText);
     }
 
     public IEnumerator UpdateConfigurationFromWeb(Text progressText = null)
     {
-        yield return LoadWebConfiguration3(progressText);
+        yield return LoadWebConfiguration(progressText);
 
         yield return SaveUserConfigurationToFile();
         AudioUtil.ResetAudioSettings();
