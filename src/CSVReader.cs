@@ -10,9 +10,7 @@ public class CSVReader {
 	/// file is a Resources path without extension.
 	/// </summary>
 	public static List<T> Read<T>(string file) where T : class, new() {
-		List<T> l = CSVReader.ReadStr<T>(Resources.Load<TextAsset>(file).text);
-
-		return l;
+		return CSVReader.ReadStr<T>(Resources.Load<TextAsset>(file).text);
 	}
 
 	public static List<T> ReadStr<T>(string content) where T : class, new() {
@@ -66,11 +64,11 @@ public class CSVReader {
 
 		// make sure colors start with '#'
 		if (property == "Color1" || property == "Color2") {
-			string a = result.ToString();
-			if (a.Length > 0 && a[0] != '#') {
-				a = "#" + a;
+			string color = result.ToString();
+			if (color.Length > 0 && color[0] != '#') {
+				color = "#" + color;
 			}
-			result = a;
+			result = color;
 		}
 		// Headers matching no public field are ignored.
 		if (fieldInfo != null)
