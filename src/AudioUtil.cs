@@ -230,9 +230,9 @@ public class AudioUtil {
 		if (IsAudioMuted()) {
 			return null;
 		}
-		UISituationTemplateList.TemplateListItem e = _GetApp().GetSituationTemplate(situation);
+		UISituationTemplateList.TemplateListItem template = _GetApp().GetSituationTemplate(situation);
 		// Zvuk is the clip name under Resources/Situations/templates_audio.
-		_getAudioSource().clip = Resources.Load<AudioClip>("Situations/templates_audio/" + e.Zvuk);
+		_getAudioSource().clip = Resources.Load<AudioClip>("Situations/templates_audio/" + template.Zvuk);
 		_audioSource.Play ();
 		return null;
 	}
