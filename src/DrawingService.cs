@@ -159,12 +159,12 @@ public class DrawingService
         // Setting transform.parent instead of calling SetParent(parent, false) keeps world space.
         // The scale is therefore reset to 1 below.
         gameObject.transform.parent = parent;
-        var img = gameObject.AddComponent<RectTransform>();
-        img.anchorMin = new Vector2(0.0f, 0.0f);
-        img.anchorMax = new Vector2(1.0f, 1.0f);
-        img.offsetMin = new Vector2(0.0f, 0.0f);
-        img.offsetMax = new Vector2(0.0f, 0.0f);
-        img.localScale = new Vector3(1f, 1f, 1f);
+        var rectTransform = gameObject.AddComponent<RectTransform>();
+        rectTransform.anchorMin = new Vector2(0.0f, 0.0f);
+        rectTransform.anchorMax = new Vector2(1.0f, 1.0f);
+        rectTransform.offsetMin = new Vector2(0.0f, 0.0f);
+        rectTransform.offsetMax = new Vector2(0.0f, 0.0f);
+        rectTransform.localScale = new Vector3(1f, 1f, 1f);
 
         Image image = gameObject.AddComponent<Image>();
         image.sprite = Sprite.Create(texture2d, new Rect(0.0f, 0.0f, texture2d.width, texture2d.height), new Vector2(0.5f, 0.5f), 100.0f);
@@ -209,12 +209,12 @@ public class DrawingService
         var gameObject = new GameObject(layer);
 
 		gameObject.transform.parent = parent;
-		var img = gameObject.AddComponent<RectTransform>();
-        img.anchorMin = new Vector2(0.0f, 0.0f);
-        img.anchorMax = new Vector2(1.0f, 1.0f);
-        img.offsetMin = new Vector2(0.0f, 0.0f);
-        img.offsetMax = new Vector2(0.0f, 0.0f);
-        img.localScale = new Vector3(1f, 1f, 1f);
+		var rectTransform = gameObject.AddComponent<RectTransform>();
+        rectTransform.anchorMin = new Vector2(0.0f, 0.0f);
+        rectTransform.anchorMax = new Vector2(1.0f, 1.0f);
+        rectTransform.offsetMin = new Vector2(0.0f, 0.0f);
+        rectTransform.offsetMax = new Vector2(0.0f, 0.0f);
+        rectTransform.localScale = new Vector3(1f, 1f, 1f);
 
         Image image = gameObject.AddComponent<Image>();
 
