@@ -20,21 +20,18 @@ public class UIGlobal : MonoBehaviour
 
     public void RefreshAllOffline()
     {
-        DateTime dt1 = DateTime.Now;
         // GetComponentsInChildren includes this object itself. A nested refreshable is reached
         // from every ancestor, so SetNeedRefresh can run more than once; that does no harm because
         // it only sets a flag.
         _children = gameObject.transform.GetComponentsInChildren<Transform>();
-        int count = 0;
 
         foreach(Transform child in _children)
         {
-            var it = child.GetComponentsInChildren<IRefreshable>();
+            var refreshables = child.GetComponentsInChildren<IRefreshable>();
 
-            foreach (var component in it)
+            foreach (var component in refreshables)
             {
                 component.SetNeedRefresh();
-                count ++;
             }
         }
     }
