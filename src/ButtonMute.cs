@@ -22,13 +22,13 @@ public class ButtonMute : MonoBehaviour {
     /// Label text follows the current mute state, so this runs on Awake and after every toggle.
     /// </summary>
     private void _refresh() {
-        Text _text = this.gameObject.GetComponentInChildren<Text>();
+        Text label = this.gameObject.GetComponentInChildren<Text>();
         if (AudioUtil.IsAudioMuted())
         {
-            _text.text = this.MutedText;
+            label.text = this.MutedText;
         }
         else{
-            _text.text = this.UnMutedText;
+            label.text = this.UnMutedText;
         }        
     }
 
