@@ -666,11 +666,11 @@ public class App
 	{
 		int maxId = 1000000;
 
-		foreach (var sequence in Tasks)
+		foreach (var task in Tasks)
 		{
-			if (sequence.id > maxId)
+			if (task.id > maxId)
 			{
-				maxId = sequence.id;
+				maxId = task.id;
 			}
 		}
 
