@@ -745,39 +745,39 @@ public class App
 			return _situationTemplates;
 		}
 
-		var _templatesAll = Resources.Load<TextAsset>(_situationTemplatesListResource).text
+		var templateLines = Resources.Load<TextAsset>(_situationTemplatesListResource).text
 			.Split('\n');
 
-		for (int i = 0; i < _templatesAll.Length; i++)
+		for (int i = 0; i < templateLines.Length; i++)
 		{
 			if (i == 0)
 			{
 				continue;
 			}
 
-			String templateData = _templatesAll[i].Trim();
+			String templateData = templateLines[i].Trim();
 			//skip empty data
 			if (templateData.Length <= 0)
 			{
 				continue;
 			}
 
-			var splitedTypeAll = templateData.Split(';');
+			var templateFields = templateData.Split(';');
 
 
 			UISituationTemplateList.TemplateListItem templateListItem = new UISituationTemplateList.TemplateListItem();
-			templateListItem.Template = splitedTypeAll[0];
-			templateListItem.OnNovaSirka = int.Parse(splitedTypeAll[1]);
-			templateListItem.OnPosX = int.Parse(splitedTypeAll[2]);
-			templateListItem.OnPosY = int.Parse(splitedTypeAll[3]);
-			templateListItem.OnaNovaSirka = int.Parse(splitedTypeAll[4]);
-			templateListItem.OnaPosX = int.Parse(splitedTypeAll[5]);
-			templateListItem.OnaPosY = int.Parse(splitedTypeAll[6]);
-			templateListItem.Emotion = splitedTypeAll[7];
-			templateListItem.Zvuk = splitedTypeAll[8];
-			templateListItem.Text = splitedTypeAll[9];
+			templateListItem.Template = templateFields[0];
+			templateListItem.OnNovaSirka = int.Parse(templateFields[1]);
+			templateListItem.OnPosX = int.Parse(templateFields[2]);
+			templateListItem.OnPosY = int.Parse(templateFields[3]);
+			templateListItem.OnaNovaSirka = int.Parse(templateFields[4]);
+			templateListItem.OnaPosX = int.Parse(templateFields[5]);
+			templateListItem.OnaPosY = int.Parse(templateFields[6]);
+			templateListItem.Emotion = templateFields[7];
+			templateListItem.Zvuk = templateFields[8];
+			templateListItem.Text = templateFields[9];
 
-			_situationTemplates.Add(splitedTypeAll[0], templateListItem);
+			_situationTemplates.Add(templateFields[0], templateListItem);
 		}
 
 
