@@ -27,11 +27,11 @@ public class SituationsGameService : EmotionsGameService
     }
 
     /// <summary>
-    /// Hard-coded to the size of the single-entry table.
+    /// The size of the single-entry table.
     /// </summary>
     public override int GetLevelCount()
     {
-        return 1;
+        return LAST_LIST_INDEX;
     }
 
     public override bool ShowLevelInfo()

@@ -45,15 +45,15 @@ namespace Model
 
         public override int GetLevelCount()
         {
-            return 5;
+            return LAST_LIST_INDEX;
         }
 
         protected int _GetMaxLevel()
         {
             // A max of 0 or less means all 5 levels, and anything above 5 is clamped. For example,
             // 0 → 5, 3 → 3, 9 → 5.
-            int emotionsGameLotoMaxLevel = this._GetApp().EmotionsGameLotoMaxLevel <= 0 ? 5 : this._GetApp().EmotionsGameLotoMaxLevel;
-            emotionsGameLotoMaxLevel = emotionsGameLotoMaxLevel > 5 ? 5 : emotionsGameLotoMaxLevel;
+            int emotionsGameLotoMaxLevel = this._GetApp().EmotionsGameLotoMaxLevel <= 0 ? LAST_LIST_INDEX : this._GetApp().EmotionsGameLotoMaxLevel;
+            emotionsGameLotoMaxLevel = emotionsGameLotoMaxLevel > LAST_LIST_INDEX ? LAST_LIST_INDEX : emotionsGameLotoMaxLevel;
             return emotionsGameLotoMaxLevel;
         }
 
@@ -86,8 +86,7 @@ namespace Model
             {
                 this.ResetGame();
             }
-            var level = (EmotionsGameService.GameLevel)base._levels[this._GetApp().EmotionsGameLotoLevel];
-            return level;
+            return base._levels[this._GetApp().EmotionsGameLotoLevel];
         }
 
         public override int GetNextLevel()
@@ -98,10 +97,9 @@ namespace Model
 
         public override void IncLevel()
         {
-            var config = this._GetApp();
             // IncLevel does not clamp, so completion is detected by IsLastLevel and
             // GetCurrentLevel.
-            config.EmotionsGameLotoLevel++;
+            this._GetApp().EmotionsGameLotoLevel++;
             this._GetApp().SaveConfig();
         }
     }

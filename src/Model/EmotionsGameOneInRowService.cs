@@ -68,8 +68,7 @@ namespace Model
             {
                 this.ResetGame();
             }
-            EmotionsGameService.GameLevel level = (EmotionsGameService.GameLevel) base._levels[this._GetApp().EmotionsGameOneInRowLevel];
-            return level;
+            return base._levels[this._GetApp().EmotionsGameOneInRowLevel];
         }
 
         public override int GetNextLevel()
@@ -79,8 +78,7 @@ namespace Model
 
         public override void IncLevel()
         {
-            EmotionConfig config = this._GetApp();
-            config.EmotionsGameOneInRowLevel++;
+            this._GetApp().EmotionsGameOneInRowLevel++;
             this._GetApp().SaveConfig();
         }
     }

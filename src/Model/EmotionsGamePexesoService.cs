@@ -43,7 +43,7 @@ namespace Model
 
         public override int GetLevelCount()
         {
-            return 5;
+            return LAST_LIST_INDEX;
         }
 
         public override bool IsLastLevel()
@@ -60,8 +60,8 @@ namespace Model
         {
             // A max of 0 or less means all 5 levels, and values above 5 are clamped to 5 because
             // only 5 levels exist.
-            int emotionsGamePexesoMaxLevel = this._GetApp().EmotionsGamePexesoMaxLevel <= 0 ? 5 : this._GetApp().EmotionsGamePexesoMaxLevel;
-            emotionsGamePexesoMaxLevel = emotionsGamePexesoMaxLevel > 5 ? 5 : emotionsGamePexesoMaxLevel;
+            int emotionsGamePexesoMaxLevel = this._GetApp().EmotionsGamePexesoMaxLevel <= 0 ? LAST_LIST_INDEX : this._GetApp().EmotionsGamePexesoMaxLevel;
+            emotionsGamePexesoMaxLevel = emotionsGamePexesoMaxLevel > LAST_LIST_INDEX ? LAST_LIST_INDEX : emotionsGamePexesoMaxLevel;
             return emotionsGamePexesoMaxLevel;
         }
 
@@ -81,8 +81,7 @@ namespace Model
             {
                 this.ResetGame();
             }
-            EmotionsGameService.GameLevel level = (EmotionsGameService.GameLevel) base._levels[this._GetApp().EmotionsGamePexesoLevel];
-            return level;
+            return base._levels[this._GetApp().EmotionsGamePexesoLevel];
         }
 
         public override int GetNextLevel()
@@ -92,8 +91,7 @@ namespace Model
 
         public override void IncLevel()
         {
-            EmotionConfig config = this._GetApp();
-            config.EmotionsGamePexesoLevel++;
+            this._GetApp().EmotionsGamePexesoLevel++;
             this._GetApp().SaveConfig();
         }
     }
