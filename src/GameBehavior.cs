@@ -122,7 +122,7 @@ public class GameBehavior : MonoBehaviour
     		return;
     	}
 
-    	int i = _egs.GetCurrentLevel();
+    	int level = _egs.GetCurrentLevel();
 		EmotionsGameService.GameLevel gl = _egs.GetCurrentLevelInfo();
 
 		if (resetAtemptCount)
@@ -134,7 +134,7 @@ public class GameBehavior : MonoBehaviour
 			// Loto levels. A limit of 3 gives a counter of 4.
 			if (_GetApp().EmotionsGameLotoMaxLevelError != -1 && gl.type == EmotionsGameService.GameType.Loto)
 			{
-				_levelRemainingErrorCount = (int)_GetApp().EmotionsGameLotoMaxLevelError + 1;
+				_levelRemainingErrorCount = _GetApp().EmotionsGameLotoMaxLevelError + 1;
 			}
 			else if (gl.MaxError != -1)
 			{
@@ -156,11 +156,11 @@ public class GameBehavior : MonoBehaviour
     	{
 			// A positive GameLevelNr replaces the service's level index in the popup title.
 			if (gl.GameLevelNr > 0)
-				i = gl.GameLevelNr;
+				level = gl.GameLevelNr;
 
 			if (_egs.ShowLevelInfo())
 			{
-	    		ShowPopup("Level "+i, "Popup", 1.5f);
+	    		ShowPopup("Level "+level, "Popup", 1.5f);
 	    	}
 	    }
 
@@ -220,7 +220,7 @@ public class GameBehavior : MonoBehaviour
 
     		_GetEmotionsGameService();
 			// The App Loto limit counts on Loto levels only, as in Initialize.
-			int maxError = _GetApp().EmotionsGameLotoMaxLevelError != -1 && _egs.GetCurrentLevelInfo().type == EmotionsGameService.GameType.Loto ? (int)_GetApp().EmotionsGameLotoMaxLevelError : _egs.GetCurrentLevelInfo().MaxError;
+			int maxError = _GetApp().EmotionsGameLotoMaxLevelError != -1 && _egs.GetCurrentLevelInfo().type == EmotionsGameService.GameType.Loto ? _GetApp().EmotionsGameLotoMaxLevelError : _egs.GetCurrentLevelInfo().MaxError;
 			if (_egs.ShowLevelInfo())
 			{
     			ShowPopup("Je nám ľúto, "+slovo+" si "+(maxError+1)+" chyby. Skús Level " + _GetEmotionsGameService().GetCurrentLevel() + " znovu.","PopupDone", 0);
@@ -270,13 +270,13 @@ public class GameBehavior : MonoBehaviour
     /// </summary>
     public void ShowPopup(string message, string popupName="Popup", float timeout=0f)
     {
-    	Transform t = transform.Find("SAPanel").Find(popupName);
-    	Transform text = t.transform.Find("Text");
+    	Transform popup = transform.Find("SAPanel").Find(popupName);
+    	Transform text = popup.transform.Find("Text");
 
     	Text txt = text.gameObject.GetComponent<Text>();
     	txt.text = message;
 
-    	t.gameObject.SetActive(true);
+    	popup.gameObject.SetActive(true);
 
     	if (timeout>0)
     	{
