@@ -66,7 +66,7 @@ public class DrawingServiceEmotion
             if (image.gameObject.name.EndsWith("-layer"))
             {
                 var bodyPart = image.gameObject.name.Replace("-layer", "");
-                var imageName = _GetEmotionImageName( (string)emotion, bodyPart, gender  , bodyParts[bodyPart], false);
+                var imageName = _GetEmotionImageName( emotion, bodyPart, gender  , bodyParts[bodyPart], false);
                 _DrawBodyPart(imageName, image);
             }
             
@@ -87,7 +87,7 @@ public class DrawingServiceEmotion
 					for (int i = 0; i < content.childCount; i++) {
 						var emotionItem = content.GetChild(i);
 
-                        var imageName = _GetEmotionImageName(emotion.ToString(), keyVal.Key, gender, i, false);
+                        var imageName = _GetEmotionImageName(emotion, keyVal.Key, gender, i, false);
                         var imageComponent = emotionItem.GetComponentInChildren<Image>();
                         _DrawBodyPart(imageName, imageComponent);
 
@@ -116,7 +116,7 @@ public class DrawingServiceEmotion
             if (image.gameObject.name.EndsWith("-layer"))
             {
                 var bodyPart = image.gameObject.name.Replace("-layer", "");
-                var imageName = _GetEmotionImageName((string)emotion, bodyPart, gender, bodyParts[bodyPart], mediumVariant);
+                var imageName = _GetEmotionImageName(emotion, bodyPart, gender, bodyParts[bodyPart], mediumVariant);
                 _DrawBodyPart(imageName, image);
             }
 
@@ -140,7 +140,7 @@ public class DrawingServiceEmotion
                 // from 0 to 4, and faces may mix variants.
                 index = UnityEngine.Random.Range(0, 5);
                 var bodyPart = image.gameObject.name.Replace("-layer", "");
-                var imageName = _GetEmotionImageName((string)emotion, bodyPart, gender, index, mediumVariant);
+                var imageName = _GetEmotionImageName(emotion, bodyPart, gender, index, mediumVariant);
                 _DrawBodyPart(imageName, image);
             }
 
@@ -169,8 +169,8 @@ public class DrawingServiceEmotion
 
     public void DrawEmotionPhoto(string emotion, GameObject mainObject )
     {
-        var _emotionImageIndexesLocal = _emotionPhotoIndexes[emotion];
-        var count = _emotionImageIndexesLocal.Length;
+        var emotionPhotoIndexesLocal = _emotionPhotoIndexes[emotion];
+        var count = emotionPhotoIndexesLocal.Length;
         UnityEngine.Random.InitState(System.DateTime.UtcNow.Millisecond);
         var realIndex = UnityEngine.Random.Range(0, count);
 
