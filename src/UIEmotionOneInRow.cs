@@ -27,8 +27,8 @@ public class UIEmotionOneInRow : GameBehavior
             // Picks a new emotion and, where needed, a random image index for it from the tables
             // of the chosen artifact type.
             _currentEmotionType = _GenEmotionType(resetAttemptCount);
-            int indexFrom = 0;
-            int geni = 0;
+            int imageNumber = 0;
+            int randomIndex = 0;
 
             switch (gl.artifact2Type)
             {
@@ -52,21 +52,21 @@ public class UIEmotionOneInRow : GameBehavior
                         imageGO.SetActive(true);
                         // Draws from 1, so the first entry of the photo index array is never used;
                         // cartoons draw from 0.
-                        geni = _GetRandomNumber(1, _emotionPhotoIndexes[_currentEmotionType].Length);
-                        indexFrom = _emotionPhotoIndexes[_currentEmotionType][geni];
-                        Debug.Log("imagenr:" + indexFrom);
+                        randomIndex = _GetRandomNumber(1, _emotionPhotoIndexes[_currentEmotionType].Length);
+                        imageNumber = _emotionPhotoIndexes[_currentEmotionType][randomIndex];
+                        Debug.Log("imagenr:" + imageNumber);
                         _dss = _GetDrawingServiceSituation();
-                        _dss.DrawEmotion(_currentEmotionType, "photos", indexFrom, imageGO);
+                        _dss.DrawEmotion(_currentEmotionType, "photos", imageNumber, imageGO);
                         break;
                     }
                 case EmotionsGameService.ArtifactType.EmotionCartoons:
                     {
                         oneInRowGO.SetActive(false);
                         imageGO.SetActive(true);
-                        geni = _GetRandomNumber(0, _emotionCartoonIndexes[_currentEmotionType].Length);
-                        indexFrom = _emotionCartoonIndexes[_currentEmotionType][geni];
+                        randomIndex = _GetRandomNumber(0, _emotionCartoonIndexes[_currentEmotionType].Length);
+                        imageNumber = _emotionCartoonIndexes[_currentEmotionType][randomIndex];
                         _dss = _GetDrawingServiceSituation();
-                        _dss.DrawEmotion(_currentEmotionType, "cartoons", indexFrom, imageGO);
+                        _dss.DrawEmotion(_currentEmotionType, "cartoons", imageNumber, imageGO);
                         break;
                     }
                 case EmotionsGameService.ArtifactType.SituationPhotos:
@@ -75,9 +75,9 @@ public class UIEmotionOneInRow : GameBehavior
                         imageGO.SetActive(true);
                         // Situation numbers draw from 1; whether the top count can come out
                         // depends on _GetRandomNumber.
-                        indexFrom = _GetRandomNumber(1, _situationPhotosCount[_currentEmotionType]);
+                        imageNumber = _GetRandomNumber(1, _situationPhotosCount[_currentEmotionType]);
                         _dss = _GetDrawingServiceSituation();
-                        _dss.DrawSituation(_currentEmotionType, "photos", indexFrom, imageGO);
+                        _dss.DrawSituation(_currentEmotionType, "photos", imageNumber, imageGO);
                         break;
                     }
                 case EmotionsGameService.ArtifactType.SituationCartoons:
@@ -85,9 +85,9 @@ public class UIEmotionOneInRow : GameBehavior
                         oneInRowGO.SetActive(false);
                         imageGO.SetActive(true);
 
-                        indexFrom = _GetRandomNumber(1, _situationCartoonsCount[_currentEmotionType]);
+                        imageNumber = _GetRandomNumber(1, _situationCartoonsCount[_currentEmotionType]);
                         _dss = _GetDrawingServiceSituation();
-                        _dss.DrawSituation(_currentEmotionType, "cartoons", indexFrom, imageGO);
+                        _dss.DrawSituation(_currentEmotionType, "cartoons", imageNumber, imageGO);
                         break;
                     }
             }
@@ -111,7 +111,7 @@ public class UIEmotionOneInRow : GameBehavior
         do
         {
             randomEmotionIndex = _GetRandomNumber(0, Basic.GetActiveEmotions().Count);
-            _currentEmotionType = (Type)Basic.GetActiveEmotions()[randomEmotionIndex];
+            _currentEmotionType = Basic.GetActiveEmotions()[randomEmotionIndex];
         } while (_currentEmotionType == _lastEmotionType && Basic.GetActiveEmotions().Count > 1);
         return _currentEmotionType;
     }
