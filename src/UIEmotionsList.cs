@@ -40,8 +40,8 @@ public class UIEmotionsList : MonoBehaviour , IRefreshable
 
         foreach (Type t in Basic.GetActiveEmotions())
         {
-            GameObject newIndicatorListItem = Instantiate(EmotionsListItem, Vector3.zero, Quaternion.identity, ListContent);
-            _InitializeItem(newIndicatorListItem, t.ToString());
+            GameObject listItem = Instantiate(EmotionsListItem, Vector3.zero, Quaternion.identity, ListContent);
+            _InitializeItem(listItem, t.ToString());
         }
 
     }

@@ -151,7 +151,7 @@ public class UIEmotionsLotoList : UIEmotionsList
 		
 		// Reseeds the global Unity random state from the current millisecond (0-999), affecting
 		// every other user of UnityEngine.Random.
-		UnityEngine.Random.InitState((int)System.DateTime.UtcNow.Millisecond);
+		UnityEngine.Random.InitState(System.DateTime.UtcNow.Millisecond);
 		
 		int i;
 		

@@ -38,9 +38,9 @@ public class UIEmotionsPickerAdmin : MonoBehaviour {
 			GameObject symbolGO = Instantiate(EmotionPrefab, EmotionsBoardContent);
 			// Not guarded here: a throwing lookup stops the loop before the layout group is
 			// initialized.
-			Model.Emotion.Basic emotiongo = Model.Emotion.Basic.GetEmotion(gender, em.ToString());
+			Model.Emotion.Basic emotion = Model.Emotion.Basic.GetEmotion(gender, em.ToString());
 			symbolGO.GetComponent<UIEmotionItemPicker>().
-				Initialize(emotiongo, false,EmotionsGameService.ArtifactType.MojZastupca,_GetApp().IsActiveEmotion(em));
+				Initialize(emotion, false,EmotionsGameService.ArtifactType.MojZastupca,_GetApp().IsActiveEmotion(em));
 		}
 		
 		// Layout is sized after the items are created, the reverse of the loto list.

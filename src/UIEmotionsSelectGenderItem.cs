@@ -23,9 +23,9 @@ public class UIEmotionsSelectGenderItem : UIEmotionItem, IRefreshable
 		// Requires a child named "checkOK" with UISymbolSelectButton, otherwise this throws.
 		UISymbolSelectButton okButton = this.transform.Find("checkOK").GetComponent<UISymbolSelectButton>();
 		
-		string deafultGender = ItemGender == UIEmotionsSelectGenderItem.Gender.On ? "on" : "ona";
+		string gender = ItemGender == UIEmotionsSelectGenderItem.Gender.On ? "on" : "ona";
 		
-		Initialize(new Model.Emotion.Basic(deafultGender, "spokojny", 
+		Initialize(new Model.Emotion.Basic(gender, "spokojny", 
 			_bodyPartIndex), null, true, 	EmotionsGameService.ArtifactType.Zastupca);
 		
 		// Any stored gender other than "on" or "ona" leaves both tiles unchecked.

@@ -12,7 +12,7 @@ public class UIOneInRowEmotionsList : UIEmotionsList
 	/// </summary>
 	protected override void _InitializeItem(GameObject listItemGO, string emotionType)
 	{
-		Model.Emotion.Basic emotionGo = Model.Emotion.Basic.GetEmotion(_GetApp().Gender, emotionType);
+		Model.Emotion.Basic emotion = Model.Emotion.Basic.GetEmotion(_GetApp().Gender, emotionType);
 		
 		UIOneInRowEmotionListItem uiEmotionItem = 
 			listItemGO.GetComponent<UIOneInRowEmotionListItem>();
@@ -24,7 +24,7 @@ public class UIOneInRowEmotionsList : UIEmotionsList
 		}
 		
 		
-		uiEmotionItem.Initialize(emotionGo, ButtonClick, true, EmotionsGameService.ArtifactType.MojZastupca);
+		uiEmotionItem.Initialize(emotion, ButtonClick, true, EmotionsGameService.ArtifactType.MojZastupca);
 	}
 	
 }
