@@ -142,8 +142,8 @@ public class UISituation : GameBehavior, IRefreshable
 
         string gender = _GetApp().Gender;
         GameObject situationGO = this._image.gameObject;
-        DrawingServiceSituation _dss = Injector.Resolve<DrawingServiceSituation>();
-        _dss.DrawSituationDetail(_currentTemplate, gender, situationGO);
+        DrawingServiceSituation dss = Injector.Resolve<DrawingServiceSituation>();
+        dss.DrawSituationDetail(_currentTemplate, gender, situationGO);
 
         // The scroll snap is initialized once, and later boards only re-run its setup.
         if (!this._initialized)
@@ -321,12 +321,12 @@ public class UISituation : GameBehavior, IRefreshable
     public void OnInfoToggle()
     {
         // Holds the state from before the toggle, so only closing the panel can trigger the zoom.
-        bool borInfoDisplayed = this._infoDisplayed;
+        bool wasInfoDisplayed = this._infoDisplayed;
         this._infoDisplayed = !this._infoDisplayed;
 
         this.ShowInfoToggle(this._infoDisplayed);
 
-        if (borInfoDisplayed && this._initializedInfo)
+        if (wasInfoDisplayed && this._initializedInfo)
         {
             this.OnZoomToggle(true);
             this._initializedInfo = false;

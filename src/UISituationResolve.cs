@@ -34,17 +34,17 @@ public class UISituationResolve: GameBehavior
 			// Picture number is chosen from 1 up to that emotion's picture count for the current
 			// picture type.
 			randomEmotionCount = this._GetRandomNumber(1, GameBehavior._situationPhotosCount[(Model.Emotion.Type)randomEmotionIndex]);
-            DrawingServiceSituation _dss = Injector.Resolve<DrawingServiceSituation>();
+            DrawingServiceSituation dss = Injector.Resolve<DrawingServiceSituation>();
             situationGO = this.transform.Find("SAPanel").Find("SituationPanel").gameObject;
-            _dss.DrawEmotion((Model.Emotion.Type)randomEmotionIndex, "photos", randomEmotionCount, situationGO);
+            dss.DrawEmotion((Model.Emotion.Type)randomEmotionIndex, "photos", randomEmotionCount, situationGO);
             this._currentEmotionType = (Model.Emotion.Type)randomEmotionIndex;
 		}
 		else
 		{
 			randomEmotionCount = this._GetRandomNumber(1, GameBehavior._situationCartoonsCount[(Model.Emotion.Type)randomEmotionIndex]);
-            DrawingServiceSituation _dss = Injector.Resolve<DrawingServiceSituation>();
+            DrawingServiceSituation dss = Injector.Resolve<DrawingServiceSituation>();
             situationGO = this.transform.Find("SAPanel").Find("SituationPanel").gameObject;
-            _dss.DrawEmotion((Model.Emotion.Type)randomEmotionIndex, "cartoons", randomEmotionCount, situationGO);
+            dss.DrawEmotion((Model.Emotion.Type)randomEmotionIndex, "cartoons", randomEmotionCount, situationGO);
             this._currentEmotionType = (Model.Emotion.Type)randomEmotionIndex;
 		}
 

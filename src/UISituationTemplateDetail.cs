@@ -254,12 +254,9 @@ public class UISituationTemplateDetail : MonoBehaviour, IScreenChangeHandler
         }
         else
         {
-            float _emotionListLeft = _templateItem.OnaPosX * StdW;
-            float _emotionListBottom = _templateItem.OnaPosY * StdW;
-            float _emotionListW = _templateItem.OnaNovaSirka * StdW;
-            emotionListLeft = detailLeft + _emotionListLeft; 
-            emotionListW = _emotionListW;
-            emotionListBottom = detailBottom + _emotionListBottom;
+            emotionListLeft = detailLeft + _templateItem.OnaPosX * StdW;
+            emotionListW = _templateItem.OnaNovaSirka * StdW;
+            emotionListBottom = detailBottom + _templateItem.OnaPosY * StdW;
         }
         // The list is given a fixed 3:4 width-to-height shape.
         float emotionListH = emotionListW * 4 / 3F;
