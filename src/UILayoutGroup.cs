@@ -43,15 +43,15 @@ public class UILayoutGroup : GridLayoutGroup, IScreenChangeHandler, IRefreshable
         Debug.Log("count:" + _count);
         double colsCount = (containerWidth / 3) / Math.Sqrt((containerWidth * containerHeight) / 12 / _count);
         double rowsCount = (containerHeight / 4) / Math.Sqrt((containerWidth * containerHeight) / 12 / _count);
-        int rows = _count / (int)Math.Round(rowsCount);
-        int cols = _count / rows;
-        if (rows * cols != _count)
+        int cols = _count / (int)Math.Round(rowsCount);
+        int rows = _count / cols;
+        if (cols * rows != _count)
         {
-            cols = _count / (int)Math.Round(colsCount);
-            rows = _count / cols;
+            rows = _count / (int)Math.Round(colsCount);
+            cols = _count / rows;
         }
-        double w = containerWidth / rows;
-        double h = containerHeight / cols;
+        double w = containerWidth / cols;
+        double h = containerHeight / rows;
         cellSize = new Vector2((float)Math.Floor(w) - 5, (float)Math.Floor(h) - 5);
         spacing = new Vector2(5, 5);
         lastWidth = rectTransform.rect.width;
